@@ -1,0 +1,354 @@
+/*
+ * Represents an inventory item: an ItemInfo template plus a list of options. mClone copies the
+ * item with fresh option objects, and WithLevel relies on this to rescale option values for a new
+ * level without touching the source item. The remaining methods classify the item by template
+ * category or by kind, and format timeLeft either as a date or as a remaining-time text.
+ */
+using main;
+using lib;
+namespace model
+{
+	public sealed class Item
+	{
+		public ItemInfo info;
+		public MyVT<bd2> options;
+		public int slot;
+		public int index;
+		public int numb;
+		public long timeLeft;
+		public bool mLock;
+		public int property;
+		public int level;
+		public int buyXu;
+		public int buyYen;
+		public int muaLuong;
+		public int sellYen;
+		public int kind;
+		public bool isMarked;
+		public ar2 attachment;
+		public int extraValue;
+		public javax.microedition.lcdui.Image img;
+		public Item mClone()
+		{
+			Item item = new Item();
+			item.info = this.info;
+			// Each option is copied into a new bd2 with the same c2 and a2, so changing a2 on the
+			// clone leaves this item's options unchanged.
+			if (this.options != null)
+			{
+				item.options = new MyVT<bd2>();
+				for (int i = 0; i < this.options.size(); i++)
+				{
+					bd2 copy = new bd2();
+					copy.c2 = this.options.elementAt(i).c2;
+					copy.a2 = this.options.elementAt(i).a2;
+					item.options.addElement(copy);
+				}
+			}
+			item.slot = this.slot;
+			item.index = this.index;
+			item.numb = this.numb;
+			item.timeLeft = this.timeLeft;
+			item.mLock = this.mLock;
+			item.property = this.property;
+			item.level = this.level;
+			item.buyXu = this.buyXu;
+			item.buyYen = this.buyYen;
+			item.muaLuong = this.muaLuong;
+			item.sellYen = this.sellYen;
+			item.kind = this.kind;
+			item.isMarked = this.isMarked;
+			return item;
+		}
+		public bool IsEquipable
+		{
+			get
+			{
+				// Categories 0 to 15 inclusive, the same rule as ItemInfo.IsEquipable.
+				return this.info.category >= 0 && this.info.category <= 15;
+			}
+		}
+		public Item WithLevel(int newLevel)
+		{
+			Item item = this.mClone();
+			// The result is always marked locked, even when the level does not change.
+			item.mLock = true;
+			int delta;
+			// delta can be negative, in which case option values go down.
+			if ((delta = newLevel - item.level) == 0)
+			{
+				return item;
+			}
+			item.level = newLevel;
+			if (item.options != null)
+			{
+				int j = 0;
+				while (j < item.options.size())
+				{
+					bd2 option = item.options.elementAt(j);
+					// The step per level depends on the option's c2.index: 15 for 6–7; 10 for 8, 9
+					// and 19; 5 for 10–15, 17, 18 and 20; 150 for 21–26; 3 for 16. Other options
+					// are left unchanged. For example, going from level 2 to 5 adds 45 to index 6
+					// and 450 to index 21.
+					if (option.c2.index == 6 || option.c2.index == 7)
+					{
+						option.a2 += delta * 15;
+					}
+					else
+					{
+						if (option.c2.index == 8 || option.c2.index == 9 || option.c2.index == 19)
+						{
+							option.a2 += delta * 10;
+						}
+						else
+						{
+							if (option.c2.index == 10 || option.c2.index == 11 || option.c2.index == 12 || option.c2.index == 13 || option.c2.index == 14 || option.c2.index == 15 || option.c2.index == 17 || option.c2.index == 18 || option.c2.index == 20)
+							{
+								option.a2 += delta * 5;
+							}
+							else
+							{
+								if (option.c2.index == 21 || option.c2.index == 22 || option.c2.index == 23 || option.c2.index == 24 || option.c2.index == 25 || option.c2.index == 26)
+								{
+									option.a2 += delta * 150;
+								}
+								else
+								{
+									if (option.c2.index == 16)
+									{
+										option.a2 += delta * 3;
+									}
+								}
+							}
+						}
+					}
+					j++;
+				}
+			}
+			return item;
+		}
+		public bool IsCharm()
+		{
+			// Charms are categories 29 to 33 inclusive.
+			return 29 <= this.info.category && this.info.category <= 33;
+		}
+		public string GetExpiryText()
+		{
+			// A time of zero or less returns CString.bO.
+			if (this.timeLeft <= 0L)
+			{
+				return CString.bO;
+			}
+			SupportClass.CalendarClass calendar = new SupportClass.CalendarClass();
+			// Here timeLeft is read as a point in time in milliseconds. One is added to the month
+			// value, and the result is printed as day/month/year, then hour h minute'.
+			calendar.SetTimeInMilliseconds(this.timeLeft);
+			int hour = calendar.Get(11);
+			int minute = calendar.Get(12);
+			int day = calendar.Get(5);
+			int month = calendar.Get(2) + 1;
+			int year = calendar.Get(1);
+			return string.Concat(new object[]
+			{
+				day,
+				"/",
+				month,
+				"/",
+				year,
+				" ",
+				hour,
+				"h",
+				minute,
+				"'"
+			});
+		}
+		public string GetTimeLeftText()
+		{
+			// timeLeft is converted from milliseconds to seconds, and the largest unit it fills is
+			// chosen: 30 days, 7 days, 1 day, 1 hour or 1 minute. The whole count is printed with
+			// that unit's CString text. For example, 90,000,000 ms is 90,000 s, which is at least
+			// a day but under a week, giving "1 " plus CString.eR.
+			if (this.timeLeft > 0L)
+			{
+				if (this.timeLeft / 1000L < 2592000L)
+				{
+					if (this.timeLeft / 1000L < 604800L)
+					{
+						if (this.timeLeft / 1000L < 86400L)
+						{
+							if (this.timeLeft / 1000L < 3600L)
+							{
+								// Anything under a minute returns an empty string.
+								if (this.timeLeft / 1000L < 60L)
+								{
+									return "";
+								}
+								return string.Concat(new object[]
+								{
+									this.timeLeft / 1000L / 60L,
+									" ",
+									CString.eU
+								});
+							}
+							else
+							{
+								return string.Concat(new object[]
+								{
+									this.timeLeft / 1000L / 3600L,
+									" ",
+									CString.eS
+								});
+							}
+						}
+						else
+						{
+							return string.Concat(new object[]
+							{
+								this.timeLeft / 1000L / 86400L,
+								" ",
+								CString.eR
+							});
+						}
+					}
+					else
+					{
+						return string.Concat(new object[]
+						{
+							this.timeLeft / 1000L / 604800L,
+							" ",
+							CString.eQ
+						});
+					}
+				}
+				else
+				{
+					return string.Concat(new object[]
+					{
+						this.timeLeft / 1000L / 2592000L,
+						" ",
+						CString.eP
+					});
+				}
+			}
+			else
+			{
+				return CString.bO;
+			}
+		}
+		public void ClearExpiredTime()
+		{
+			// Charms keep their time; every other item has timeLeft set to zero.
+			if (!this.IsCharm())
+			{
+				this.timeLeft = 0L;
+			}
+		}
+		public bool IsMaterialType()
+		{
+			return this.kind == 5 || this.kind == 3 || this.kind == 4 || this.kind == 39;
+		}
+		public bool IsUsable()
+		{
+			// kind 34 counts as both a potion type and a stone type.
+			return this.IsPotionType() || (this.IsPetType() || this.IsMountType() || this.IsNewType() || this.IsStoneType());
+		}
+		public bool IsPotionType()
+		{
+			return this.kind == 20 || this.kind == 21 || this.kind == 22 || this.kind == 23 || this.kind == 24 || this.kind == 25 || this.kind == 26 || this.kind == 27 || this.kind == 28 || this.kind == 29 || this.kind == 16 || this.kind == 17 || this.kind == 18 || this.kind == 19 || this.kind == 2 || this.kind == 6 || this.kind == 8 || this.kind == 34;
+		}
+		public bool IsCostumeType()
+		{
+			return this.kind == 7 || this.kind == 9;
+		}
+		public bool IsPetType()
+		{
+			return this.kind == 14;
+		}
+		public bool IsMountType()
+		{
+			return this.kind == 15;
+		}
+		public bool IsNewType()
+		{
+			return this.kind == 32;
+		}
+		public bool IsStoneType()
+		{
+			return this.kind == 34;
+		}
+		public bool IsLevelMatch()
+		{
+			// For example, lvRequire 25 gives tier 8, so only level 8 matches.
+			return this.GetRequiredTier() == this.level;
+		}
+		public int GetRequiredTier()
+		{
+			// lvRequire 1–19 gives 4, 20–39 gives 8, 40–49 gives 12 and 50–59 gives 14. Anything
+			// else, including 0 or a negative value, gives 16.
+			if (this.info.lvRequire > 0 && this.info.lvRequire < 20)
+			{
+				return 4;
+			}
+			if (this.info.lvRequire >= 20 && this.info.lvRequire < 40)
+			{
+				return 8;
+			}
+			if (this.info.lvRequire >= 40 && this.info.lvRequire < 50)
+			{
+				return 12;
+			}
+			if (this.info.lvRequire >= 50 && this.info.lvRequire < 60)
+			{
+				return 14;
+			}
+			return 16;
+		}
+		public bool IsArmor()
+		{
+			return this.info.category == 0 || this.info.category == 2 || this.info.category == 4 || this.info.category == 6 || this.info.category == 8;
+		}
+		public bool IsWeaponSlot()
+		{
+			return this.info.category == 3 || this.info.category == 5 || this.info.category == 7 || this.info.category == 9;
+		}
+		public bool IsHatSlot()
+		{
+			return this.info.category == 1;
+		}
+		public bool isHaveOption(int k)
+		{
+			// Null options give false and null entries are skipped; an option matches when its
+			// c2.index equals k.
+			if (this.options == null)
+			{
+				return false;
+			}
+			for (int i = 0; i < this.options.size(); i++)
+			{
+				bd2 option;
+				if ((option = this.options.elementAt(i)) != null && option.c2.index == k)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+		public bool isHaveOptionType(int k)
+		{
+			if (this.options == null)
+			{
+				return false;
+			}
+			for (int i = 0; i < this.options.size(); i++)
+			{
+				bd2 option;
+				// Works like isHaveOption but compares each option's c2.c with k.
+				if ((option = this.options.elementAt(i)) != null && option.c2.c == k)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,16 @@
+/*
+ * Holds a skill's shared data: id, name, maximum level, icon image and per-level Skill entries.
+ */
+namespace player
+{
+	public sealed class SkillInfo
+	{
+		public sbyte id;
+		public string name;
+		public int lvMax;
+		public int useType;
+		public int isBigImg;
+		public string[] detail;
+		public Skill[] skillCaps;	
+	} // end of class .SkillInfo
+} // end of namespace player

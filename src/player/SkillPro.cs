@@ -1,0 +1,35 @@
+/*
+ * Builds a skill property's display text by putting its value in place of # in Template.b, caching
+ * the result so later changes to value or Template are not shown.
+ */
+namespace player
+{
+	using System;
+	using lib;
+
+	public sealed class SkillPro
+	{
+		public int value;
+		public Leo1.q Template;
+		private string cachedText;
+
+		public string FormatText()
+		{
+			if (this.cachedText == null)
+			{
+				if (this.Template.a != 62 && this.Template.a != 64 && this.Template.a != 70)
+				{
+					this.cachedText = NinjaUtil.a(this.Template.b, "#", Convert.ToString(this.value));
+				}
+				else
+				{
+					// When Template.a is 62, 64 or 70, value is treated as milliseconds and shown
+					// in seconds, e.g. 1500 becomes 1.5.
+					float seconds = (float)this.value / 1000f;
+					this.cachedText = NinjaUtil.a(this.Template.b, "#", Convert.ToString(seconds));
+				}
+			}
+			return this.cachedText;
+		} // end of method SkillPro.FormatText()
+	} // end of class SkillPro
+} // end of namespace player

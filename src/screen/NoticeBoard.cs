@@ -1,0 +1,244 @@
+/*
+ * Queues short text entries and shows one at a time in a clipped bar, driven by a per-tick state
+ * machine. Push and PushStyled first call TryMerge, which drops exact repeats and joins texts that
+ * share an 8-character prefix; otherwise they enqueue. Update steps the current entry through
+ * states 0 slide in, 2 hold, 3 slide out, 4 pause and 5 fetch next. Paint draws the entry at
+ * textX. All state is static and shared.
+ */
+using System;
+using System.Linq;
+using System.Text;
+using lib;
+using main;
+using Calvalor;
+namespace screen
+{
+	public sealed class NoticeBoard
+	{
+		public static void Paint(mGraphics g)
+		{
+			int num = NoticeBoard.left;
+			int num2 = CCanvas.e2 - 23;
+			int w = CCanvas.d2;
+			if (CCanvas.W2)
+			{
+				if (CCanvas.d2 >= 450)
+				{
+					num = 130;
+					w = CCanvas.d2 - 260;
+				}
+				else
+				{
+					num = 80;
+					w = CCanvas.d2 - 2 * 80 - 10;
+				}
+				num2 = CCanvas.e2 - 60;
+				// Update's slide-in target follows this inset.
+				NoticeBoard.left = num + 2;
+			}
+			// Nothing is drawn while no entry is current, or while CCanvas.J and its c are both
+			// set.
+			if (NoticeBoard.current != null && (CCanvas.J == null || CCanvas.J.c == null))
+			{
+				g.setClip(0, 0, CCanvas.d2, CCanvas.e2);
+				if (CCanvas.W2)
+				{
+					FrameDrawer.a(num, num2 - 4, w + 10, NoticeBoard.barHeight + 8, g);
+				}
+				else
+				{
+					g.setColor(0);
+					g.fillRect(num - 2, num2, w + 2, NoticeBoard.barHeight);
+				}
+				// Clipping to the bar cuts off the text outside it as textX moves in and out.
+				g.setClip(num, num2, w, NoticeBoard.barHeight);
+				NoticeBoard.current.b.drawString(g, NoticeBoard.current.a, NoticeBoard.textX, num2 + 3, 0);
+			}
+		}
+		public static void Update()
+		{
+			if (NoticeBoard.state == 0)
+			{
+				// Moves a third of the remaining distance per tick, using integer division: with
+				// left 2 and textX 200 it goes to 134, then 90, then 61. Once within 3 of left it
+				// snaps to left + 2.
+				NoticeBoard.textX += (NoticeBoard.left - NoticeBoard.textX) / 3;
+				if (NoticeBoard.textX - NoticeBoard.left < 3)
+				{
+					NoticeBoard.textX = NoticeBoard.left + 2;
+					NoticeBoard.state = 2;
+					NoticeBoard.tick = 0;
+					return;
+				}
+			}
+			else if (NoticeBoard.state == 2)
+			{
+				// Hold lasts until tick exceeds current.c.
+				if (++NoticeBoard.tick > NoticeBoard.current.c)
+				{
+					NoticeBoard.state = 3;
+					NoticeBoard.tick = 0;
+					return;
+				}
+			}
+			else if (NoticeBoard.state == 3)
+			{
+				// Scrolls 6 per tick while the text's right end is left of left + CCanvas.d2 - 20,
+				// otherwise 2.
+				if (NoticeBoard.textX + NoticeBoard.textWidth < NoticeBoard.left + CCanvas.d2 - 20)
+				{
+					NoticeBoard.textX -= 6;
+				}
+				else
+				{
+					NoticeBoard.textX -= 2;
+				}
+				if (NoticeBoard.textX + NoticeBoard.textWidth < NoticeBoard.left)
+				{
+					NoticeBoard.state = 4;
+					NoticeBoard.tick = 0;
+					return;
+				}
+			}
+			else if (NoticeBoard.state == 4)
+			{
+				if (++NoticeBoard.tick > 10)
+				{
+					NoticeBoard.state = 5;
+					NoticeBoard.tick = 0;
+					return;
+				}
+			}
+			else if (NoticeBoard.state == 5)
+			{
+				if (NoticeBoard.queue.size() > 0)
+				{
+					NoticeEntry entry = NoticeBoard.queue.firstElement();
+					NoticeBoard.queue.removeElementAt(0);
+					// An entry equal to the current text is discarded and state stays 5, so the
+					// next Update tries the following one.
+					if (NoticeBoard.current != null && entry.a.Equals(NoticeBoard.current.a))
+					{
+						return;
+					}
+					NoticeBoard.current = entry;
+					NoticeBoard.textWidth = entry.b.getWidth(NoticeBoard.current.a);
+					NoticeBoard.tick = 0;
+					NoticeBoard.state = 0;
+					NoticeBoard.textX = CCanvas.d2;
+					return;
+				}
+				else
+				{
+					// Clearing current stops Paint from drawing.
+					NoticeBoard.current = null;
+				}
+			}
+		}
+		public static void Push(string text)
+		{
+			if (!NoticeBoard.TryMerge(text))
+			{
+				if (CCanvas.d2 == 128)
+				{
+					NoticeBoard.left = 1;
+				}
+				// Dropping the oldest entry first keeps the queue at no more than 11 entries.
+				if (NoticeBoard.queue.size() > 10)
+				{
+					NoticeBoard.queue.removeElementAt(0);
+				}
+				NoticeBoard.queue.addElement(new NoticeEntry(text));
+			}
+		}
+		private static bool TryMerge(string text)
+		{
+			if (NoticeBoard.current != null && NoticeBoard.current.a != null && text.Equals(NoticeBoard.current.a))
+			{
+				return true;
+			}
+			if (NoticeBoard.queue.size() > 0 && text.Equals(NoticeBoard.queue.lastElement().a))
+			{
+				return true;
+			}
+			if (text.Length < 8)
+			{
+				return false;
+			}
+			// The current entry only takes appends while it is sliding in or holding. Its hold
+			// then restarts from tick 0.
+			if (NoticeBoard.current != null && NoticeBoard.current.a != null && NoticeBoard.state < 3 && NoticeBoard.current.a.Length >= 8)
+			{
+				string prefix = text.Substring(0, 8);
+				string currentPrefix = NoticeBoard.current.a.Substring(0, 8);
+				if (prefix.Equals(currentPrefix))
+				{
+					// Scans from index 7 while characters match and are not digits, then appends
+					// the rest of text. For example, current "Picked up 5 gold" and text "Picked
+					// up 3 wood" stop at '3', giving "Picked up 5 gold, 3 wood".
+					int num = 7;
+					while (num < text.Length && num < NoticeBoard.current.a.Length && ((text[num] < '0' || text[num] > '9') && text[num] == NoticeBoard.current.a[num]))
+					{
+						num++;
+					}
+					currentPrefix = text.Substring(num, text.Length - num);
+					NoticeBoard.current.a = NoticeBoard.current.a + ", " + currentPrefix;
+					NoticeBoard.state = 2;
+					NoticeBoard.tick = 0;
+					return true;
+				}
+			}
+			if (NoticeBoard.queue.size() > 0)
+			{
+				string last;
+				// The last queued entry has not been shown, so joining text to it changes no
+				// timing.
+				if ((last = NoticeBoard.queue.lastElement().a).Length >= 8)
+				{
+					string prefix2 = text.Substring(0, 8);
+					string lastPrefix = last.Substring(0, 8);
+					if (prefix2.Equals(lastPrefix))
+					{
+						int num2 = 7;
+						while (num2 < text.Length && num2 < last.Length && ((text[num2] < '0' || text[num2] > '9') && text[num2] == last[num2]))
+						{
+							num2++;
+						}
+						text = text.Substring(num2, text.Length - num2);
+						NoticeBoard.queue.lastElement().a = new StringBuilder(Convert.ToString(last)).Append(", ").Append(text).ToString();
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+		public static void PushStyled(string text, int duration, mFont font)
+		{
+			if (!NoticeBoard.TryMerge(text))
+			{
+				if (CCanvas.d2 == 128)
+				{
+					NoticeBoard.left = 1;
+				}
+				if (NoticeBoard.queue.size() > 10)
+				{
+					NoticeBoard.queue.removeElementAt(0);
+				}
+				NoticeBoard.queue.addElement(new NoticeEntry(text, font, duration));
+			}
+		}
+		public static bool IsIdle()
+		{
+			// True only when no entry is pending and the state machine waits in state 5.
+			return NoticeBoard.state == 5 && NoticeBoard.queue.size() == 0;
+		}
+		private static MyVT<NoticeEntry> queue = new MyVT<NoticeEntry>();
+		private static NoticeEntry current;
+		private static int state = 5;
+		private static int tick;
+		private static int textX;
+		private static int textWidth;
+		private static int left = 2;
+		private static int barHeight = 20;
+	}
+}
