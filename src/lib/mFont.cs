@@ -112,12 +112,17 @@ namespace lib
 	                if (getWidth(s) > maxWidth)
 	                {
 	                    // Searches back from the end for a space; if there is none, j is set to
-	                    // cut before the last character.
+	                    // cut before the last character, which i then steps back to so that it
+	                    // starts the next line.
 	                    int j = s.Length - 1;
 	                    for (; ((j >= 0) && (s[j] != ' ')); j--) ;
 	                    if (j < 0)
 	                    {
 	                        j = s.Length - 1;
+	                        if (j > 0)
+	                        {
+	                            i--;
+	                        }
 	                    }
 	                    v1.addElement(s.Substring(0, j));
 	                    // Rewinds i so that, after the loop's i++, reading resumes right after the

@@ -1,6 +1,6 @@
 /*
  * Holds a player's hit points, mana, combat values, experience, gold, level and points as plain
- * integers.
+ * integers, and the class.
  */
 namespace model
 {
@@ -19,5 +19,6 @@ namespace model
 		public int gold;
 		public int level;
 		public int points;
+		public sbyte clazzId;
 	}
 }

@@ -157,17 +157,17 @@ namespace player
 							OptionSlots setD = GameScr.q2[this.myInfo.SpriteSetD];
 							if (this.moveLR == 1)
 							{
-								BigImage.draw(graphics, setC.slots[Char.t2[this.aM2][0][0]].a2, this.x + Char.t2[this.aM2][0][1] + setC.slots[Char.t2[this.aM2][0][0]].b2, this.y - Char.t2[this.aM2][0][2] + setC.slots[Char.t2[this.aM2][0][0]].c2, 0, 0);
-								BigImage.draw(graphics, setE.slots[Char.t2[this.aM2][1][0]].a2, this.x + Char.t2[this.aM2][1][1] + setE.slots[Char.t2[this.aM2][1][0]].b2, this.y - Char.t2[this.aM2][1][2] + setE.slots[Char.t2[this.aM2][1][0]].c2, 0, 0);
-								BigImage.draw(graphics, setD.slots[Char.t2[this.aM2][2][0]].a2, this.x + Char.t2[this.aM2][2][1] + setD.slots[Char.t2[this.aM2][2][0]].b2, this.y - Char.t2[this.aM2][2][2] + setD.slots[Char.t2[this.aM2][2][0]].c2, 0, 0);
+								BigImage.draw(graphics, setC.slots[Char.t2[this.aM2][0][0]].id, this.x + Char.t2[this.aM2][0][1] + setC.slots[Char.t2[this.aM2][0][0]].rate, this.y - Char.t2[this.aM2][0][2] + setC.slots[Char.t2[this.aM2][0][0]].kind, 0, 0);
+								BigImage.draw(graphics, setE.slots[Char.t2[this.aM2][1][0]].id, this.x + Char.t2[this.aM2][1][1] + setE.slots[Char.t2[this.aM2][1][0]].rate, this.y - Char.t2[this.aM2][1][2] + setE.slots[Char.t2[this.aM2][1][0]].kind, 0, 0);
+								BigImage.draw(graphics, setD.slots[Char.t2[this.aM2][2][0]].id, this.x + Char.t2[this.aM2][2][1] + setD.slots[Char.t2[this.aM2][2][0]].rate, this.y - Char.t2[this.aM2][2][2] + setD.slots[Char.t2[this.aM2][2][0]].kind, 0, 0);
 							}
 							else
 							{
 								// When moveLR is not 1, the x offsets are subtracted so the parts
 								// mirror around x.
-								BigImage.draw(graphics, setC.slots[Char.t2[this.aM2][0][0]].a2, this.x - Char.t2[this.aM2][0][1] - setC.slots[Char.t2[this.aM2][0][0]].b2, this.y - Char.t2[this.aM2][0][2] + setC.slots[Char.t2[this.aM2][0][0]].c2, 2, 24);
-								BigImage.draw(graphics, setE.slots[Char.t2[this.aM2][1][0]].a2, this.x - Char.t2[this.aM2][1][1] - setE.slots[Char.t2[this.aM2][1][0]].b2, this.y - Char.t2[this.aM2][1][2] + setE.slots[Char.t2[this.aM2][1][0]].c2, 2, 24);
-								BigImage.draw(graphics, setD.slots[Char.t2[this.aM2][2][0]].a2, this.x - Char.t2[this.aM2][2][1] - setD.slots[Char.t2[this.aM2][2][0]].b2, this.y - Char.t2[this.aM2][2][2] + setD.slots[Char.t2[this.aM2][2][0]].c2, 2, 24);
+								BigImage.draw(graphics, setC.slots[Char.t2[this.aM2][0][0]].id, this.x - Char.t2[this.aM2][0][1] - setC.slots[Char.t2[this.aM2][0][0]].rate, this.y - Char.t2[this.aM2][0][2] + setC.slots[Char.t2[this.aM2][0][0]].kind, 2, 24);
+								BigImage.draw(graphics, setE.slots[Char.t2[this.aM2][1][0]].id, this.x - Char.t2[this.aM2][1][1] - setE.slots[Char.t2[this.aM2][1][0]].rate, this.y - Char.t2[this.aM2][1][2] + setE.slots[Char.t2[this.aM2][1][0]].kind, 2, 24);
+								BigImage.draw(graphics, setD.slots[Char.t2[this.aM2][2][0]].id, this.x - Char.t2[this.aM2][2][1] - setD.slots[Char.t2[this.aM2][2][0]].rate, this.y - Char.t2[this.aM2][2][2] + setD.slots[Char.t2[this.aM2][2][0]].kind, 2, 24);
 							}
 							if (this.bu2 >= 0 && this.bv2 != null && this.aU2 == 0)
 							{

@@ -36,9 +36,9 @@ namespace screen
 				// Update's slide-in target follows this inset.
 				NoticeBoard.left = num + 2;
 			}
-			// Nothing is drawn while no entry is current, or while CCanvas.J and its c are both
-			// set.
-			if (NoticeBoard.current != null && (CCanvas.J == null || CCanvas.J.c == null))
+			// Nothing is drawn while no entry is current, or while CCanvas.J and its centre command
+			// are both set.
+			if (NoticeBoard.current != null && (CCanvas.J == null || CCanvas.J.CenterCommand == null))
 			{
 				g.setClip(0, 0, CCanvas.d2, CCanvas.e2);
 				if (CCanvas.W2)

@@ -1,0 +1,11 @@
+/*
+ * A skill property's template: a its id, b its text with '#' where the value goes.
+ */
+namespace Leo1
+{
+    public class q
+    {
+        public int a;
+        public string b;
+    }
+}

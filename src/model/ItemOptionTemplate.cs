@@ -1,0 +1,11 @@
+/*
+ * An item option's template: index its id, c its type.
+ */
+namespace model
+{
+    public sealed class ItemOptionTemplate
+    {
+        public int index;
+        public int c;
+    }
+}

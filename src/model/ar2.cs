@@ -1,0 +1,9 @@
+/*
+ * What an item carries attached; this part of the client only holds the reference.
+ */
+namespace model
+{
+    public sealed class ar2
+    {
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * A quest-marker animation, drawn over an NPC: its frames b2.
+ */
+namespace player
+{
+    public sealed class QuestMarker
+    {
+        public QuestMarkerFrame[] b2;
+    }
+}
