@@ -866,7 +866,7 @@ namespace map
 					}
 					if ((TileMap.GetFlags(i, j) & 2048) == 2048)
 					{
-						var0.drawImage(TileMap.underwater, i, j, 0);
+						var0.drawImage(TileMap.underwater, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 					}
 					if ((TileMap.GetFlags(i, j) & 64) == 64)
 					{
