@@ -11,7 +11,7 @@ namespace screen
     public class CScreen
     {
         public static int d2 = -1;
-        public static int g = 18;
+        public static int g = 14;
         public static int i;
 
         public static bool a(Command c)

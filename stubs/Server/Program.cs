@@ -1,9 +1,10 @@
 /*
  * Stand-in for the game server, not the real one. A small TCP program that listens on 127.0.0.1 at
  * the port given (14444 when none), serves each client the world read from world.txt beside it and
- * answers what the client sends with notices made from the answer. Messages both ways are a
- * command byte, a four-byte length and the payload; numbers are big-endian and texts a two-byte
- * length and UTF-8, as the client's MyDataInputStream reads them.
+ * answers what the client sends with notices made from the answer, asking the next question six
+ * seconds later so that the notice shows first. Messages both ways are a command byte, a four-byte
+ * length and the payload; numbers are big-endian and texts a two-byte length and UTF-8, as the
+ * client's MyDataInputStream reads them.
  * To the client: 1 notice, 2 the player, 3 game data, 4 a map, 5 the main quest, 6 the party,
  * 7 a question with one field, 8 a question with two fields. From the client: 7 and 8, the answers.
  */
@@ -149,6 +150,7 @@ public static class Server
                         {
                             Send(s, Map(text.Trim()));
                         }
+                        Thread.Sleep(6000);
                         Send(s, new Msg(8).U(ask2[1]).U(ask2[2]).U(ask2[3]).I(N(ask2[4])).I(N(ask2[5])));
                     }
                     else if (command == 8)
@@ -157,6 +159,7 @@ public static class Server
                         string text = Text(body, ref at);
                         Send(s, new Msg(1).U(to.Length + text.Length == 0 ? "Your answer was empty"
                             : "Letter " + ask2[2] + ": " + (to.Length == 0 ? "(empty)" : to) + ", " + ask2[3] + ": " + (text.Length == 0 ? "(empty)" : text)));
+                        Thread.Sleep(6000);
                         Send(s, new Msg(7).U(ask[1]).I(N(ask[2])));
                     }
                 }

@@ -20,6 +20,7 @@ namespace Client.Tests
         public CCanvas Canvas;
         public TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
         public TcpClient Peer;
+        private System.Threading.Tasks.Task<TcpClient> next;
 
         public ClientFixture()
         {
@@ -38,8 +39,14 @@ namespace Client.Tests
         /// </summary>
         public TcpClient Accept(int ms = 5000)
         {
-            System.Threading.Tasks.Task<TcpClient> next = Listener.AcceptTcpClientAsync();
-            return next.Wait(ms) ? next.Result : null;
+            next = next ?? Listener.AcceptTcpClientAsync();
+            if (!next.Wait(ms))
+            {
+                return null;
+            }
+            TcpClient c = next.Result;
+            next = null;
+            return c;
         }
 
         public void Dispose()
