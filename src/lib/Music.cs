@@ -17,7 +17,10 @@ namespace lib
             SoundEffect sound = sounds.get(id);
             if (sound == null)
             {
-                sounds.put(id, sound = SoundEffect.FromStream(Rms.getResourceAsStream("sound/" + id + ".wav")));
+                using (System.IO.Stream wav = Rms.getResourceAsStream("sound/" + id + ".wav"))
+                {
+                    sounds.put(id, sound = SoundEffect.FromStream(wav));
+                }
             }
             SoundEffectInstance instance = sound.CreateInstance();
             instance.Volume = Math.Min(volume / 10f, 1f);

@@ -92,7 +92,7 @@ namespace network
                         GameScr.charVector.addElement(new Char { iddb = ds.readInt(), x = ds.readShort(), y = ds.readShort() });
                     }
                     GameScr.npcVector.Clear();
-                    for (int i = ds.readUnsignedByte() - 1, n = 0; i >= 0; i--, n++)
+                    for (int n = 0, count = ds.readUnsignedByte(); n < count; n++)
                     {
                         int info = ds.readUnsignedByte();
                         int x = ds.readShort();
