@@ -955,8 +955,9 @@ namespace map
 		}
 		/// <summary>
 		/// Flags of the tile under world pixel (var0, var1). Example: (50, 100) with tileScale 24
-		/// is tile (2, 4). Division truncates toward zero, so pixels -1 to -23 fall in tile 0. Off
-		/// the grid it returns 1000, which lacks bit 2.
+		/// is tile (2, 4). Division truncates toward zero, so pixels -1 to -23 fall in tile 0. Past
+		/// either end of the grid it returns 1000, which lacks bit 2; a column off a side reads the
+		/// neighbouring row, as in GetTile.
 		/// </summary>
 		public static int get(int var0, int var1)
 		{

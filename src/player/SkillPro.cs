@@ -26,7 +26,7 @@ namespace player
 					// When Template.a is 62, 64 or 70, value is treated as milliseconds and shown
 					// in seconds, e.g. 1500 becomes 1.5.
 					float seconds = (float)this.value / 1000f;
-					this.cachedText = NinjaUtil.a(this.Template.b, "#", Convert.ToString(seconds));
+					this.cachedText = NinjaUtil.a(this.Template.b, "#", Convert.ToString(seconds, System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
 			return this.cachedText;
