@@ -43,7 +43,7 @@ namespace lib
         public static int angle(int dx, int dy)
         {
             int a = (int)Math.Round(Math.Atan2(dy, dx) * 180 / Math.PI);
-            return a < 0 ? a + 360 : a % 360;
+            return a < 0 ? a + 360 : a;
         }
 
         public static int cos(int angle, int r)
