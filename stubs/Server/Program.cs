@@ -128,7 +128,9 @@ public static class Server
                 }
                 string[] ask = Records("ask").First();
                 string[] ask2 = Records("ask2").First();
-                Send(s, new Msg(7).U(ask[1]).I(N(ask[2])));
+                Msg question = new Msg(7).U(ask[1]).I(N(ask[2]));
+                Msg question2 = new Msg(8).U(ask2[1]).U(ask2[2]).U(ask2[3]).I(N(ask2[4])).I(N(ask2[5]));
+                Send(s, question);
                 while (true)
                 {
                     int command = s.ReadByte();
@@ -151,7 +153,7 @@ public static class Server
                             Send(s, Map(text.Trim()));
                         }
                         Thread.Sleep(6000);
-                        Send(s, new Msg(8).U(ask2[1]).U(ask2[2]).U(ask2[3]).I(N(ask2[4])).I(N(ask2[5])));
+                        Send(s, question2);
                     }
                     else if (command == 8)
                     {
@@ -160,7 +162,7 @@ public static class Server
                         Send(s, new Msg(1).U(to.Length + text.Length == 0 ? "Your answer was empty"
                             : "Letter " + ask2[2] + ": " + (to.Length == 0 ? "(empty)" : to) + ", " + ask2[3] + ": " + (text.Length == 0 ? "(empty)" : text)));
                         Thread.Sleep(6000);
-                        Send(s, new Msg(7).U(ask[1]).I(N(ask[2])));
+                        Send(s, question);
                     }
                 }
             }
