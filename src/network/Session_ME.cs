@@ -2,8 +2,8 @@
  * The connection to the game server. connect starts a thread that connects with mSocket to the
  * server of GameMidlet.ServerSlot and reads whole messages (command byte, four-byte length,
  * payload) into a queue, which update hands to the MessageHandler on the game's thread. The record
- * "server" (host:port) replaces the slot's fixed address; without it the client reaches this
- * machine at the slot's port. When the connection fails or ends and reconnect is set, the thread
+ * "server" (host:port) replaces the slot's address; without it the client connects to the slot's
+ * address in GameMidlet.ipsArray at its port in GameMidlet.portsArray. When the connection fails or ends and reconnect is set, the thread
  * waits three seconds, or until notifyWaitReConn, and connects again; once reconnect is cleared it
  * gives up. close ends the socket and the thread.
  */
@@ -46,7 +46,7 @@ namespace network
 
         private void run()
         {
-            string server = Rms.loadRMSString("server") ?? "127.0.0.1:" + GameMidlet.portsArray[GameMidlet.ServerSlot];
+            string server = Rms.loadRMSString("server") ?? GameMidlet.ipsArray[GameMidlet.ServerSlot] + ":" + GameMidlet.portsArray[GameMidlet.ServerSlot];
             string host = server.Substring(0, server.LastIndexOf(':'));
             int port = int.Parse(server.Substring(server.LastIndexOf(':') + 1));
             while (!closed)
