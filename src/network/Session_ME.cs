@@ -3,9 +3,9 @@
  * server of GameMidlet.ServerSlot and reads whole messages (command byte, four-byte length,
  * payload) into a queue, which update hands to the MessageHandler on the game's thread. The record
  * "server" (host:port) replaces the slot's address; without it the client connects to the slot's
- * address in GameMidlet.ipsArray at its port in GameMidlet.portsArray. When the connection fails or ends and reconnect is set, the thread
- * waits three seconds, or until notifyWaitReConn, and connects again; once reconnect is cleared it
- * gives up. close ends the socket and the thread.
+ * address in GameMidlet.ipsArray at its port in GameMidlet.portsArray. When the connection fails or
+ * ends and reconnect is set, the thread waits three seconds, or until notifyWaitReConn, and
+ * connects again; once reconnect is cleared it gives up. close ends the socket and the thread.
  */
 using System;
 using System.Collections.Concurrent;
