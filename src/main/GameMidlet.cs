@@ -64,7 +64,7 @@ namespace main
 		        name = name.Substring(1);
 		    }
 		    try {
-				System.IO.Stream i = Rms.getResourceAsStream(name);
+				using System.IO.Stream i = Rms.getResourceAsStream(name);
 		        // Sizes the buffer to the bytes left between the current position and the end,
 		        // then decodes them all as UTF-8.
 		        byte[] b = new byte[(int)(i.Length - i.Position)];

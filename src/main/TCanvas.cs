@@ -370,7 +370,7 @@ namespace main
                         onPointerReleased((int)touch.Position.X / mGraphics.zoomLevel, (int)touch.Position.Y / mGraphics.zoomLevel);
                     }
                 }
-
+                tOldState = new TouchCollection();
 
                 if (oldState.Length > 0)
                 {

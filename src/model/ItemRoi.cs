@@ -21,7 +21,7 @@ namespace model
 		{
 			this.itemId = (int)itemId;
 			this.info = ItemManager.Get(templateId);
-			this.x = toX;
+			this.x = fromX;
 			this.y = fromY;
 			this.startX = toX;
 			this.startY = toY;

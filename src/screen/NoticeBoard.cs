@@ -165,8 +165,8 @@ namespace screen
 			{
 				return false;
 			}
-			// The current entry only takes appends while it is sliding in or holding. Its hold
-			// then restarts from tick 0.
+			// The current entry only takes appends while it is sliding in or holding. It then
+			// stands at the hold position and its hold restarts from tick 0.
 			if (NoticeBoard.current != null && NoticeBoard.current.a != null && NoticeBoard.state < 3 && NoticeBoard.current.a.Length >= 8)
 			{
 				string prefix = text.Substring(0, 8);
@@ -183,6 +183,8 @@ namespace screen
 					}
 					currentPrefix = text.Substring(num, text.Length - num);
 					NoticeBoard.current.a = NoticeBoard.current.a + ", " + currentPrefix;
+					NoticeBoard.textWidth = NoticeBoard.current.b.getWidth(NoticeBoard.current.a);
+					NoticeBoard.textX = NoticeBoard.left + 2;
 					NoticeBoard.state = 2;
 					NoticeBoard.tick = 0;
 					return true;

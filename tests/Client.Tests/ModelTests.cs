@@ -111,6 +111,7 @@ namespace Client.Tests
             Assert.Same(ItemManager.Get(-7), right.info);
             Assert.Equal(1433, ItemManager.GetBigImageId(-7));
             Assert.Equal(new[] { 10, -11 }, new[] { right.addX, left.addX });
+            Assert.Equal(new[] { 100, 50, 140, 80 }, new[] { right.x, right.y, right.startX, right.startY });
             ItemRoi rest = new ItemRoi(3, -7, 10, 20);
             rest.Launch(0, 27);
             Assert.Equal(new[] { -3, 1, 2 }, new[] { rest.addX, rest.addY, (int)rest.state });

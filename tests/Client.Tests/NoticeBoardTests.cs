@@ -58,6 +58,8 @@ namespace Client.Tests
             NoticeBoard.Push("Hi");
             NoticeBoard.Push("Hi");
             Assert.Equal("Picked up 5 gold, 3 wood, 2 iron", Shown());
+            // Joined while sliding in, the text moves to the hold position at its new width.
+            Assert.Equal(new[] { (int)Field("left") + 2, mFont.Tahoma7Regular.getWidth(Shown()) }, new[] { (int)Field("textX"), (int)Field("textWidth") });
             Assert.Equal(new[] { "Hi" }, Queued());
             RunOut();
             Assert.Null(Shown());
