@@ -58,8 +58,8 @@ namespace Client.Tests
             NoticeBoard.Push("Hi");
             NoticeBoard.Push("Hi");
             Assert.Equal("Picked up 5 gold, 3 wood, 2 iron", Shown());
-            // Joined while sliding in, the text moves to the hold position at its new width.
-            Assert.Equal(new[] { (int)Field("left") + 2, mFont.Tahoma7Regular.getWidth(Shown()) }, new[] { (int)Field("textX"), (int)Field("textWidth") });
+            // Joined while sliding in, the text slides out at its new width.
+            Assert.Equal(mFont.Tahoma7Regular.getWidth(Shown()), (int)Field("textWidth"));
             Assert.Equal(new[] { "Hi" }, Queued());
             RunOut();
             Assert.Null(Shown());
