@@ -1,7 +1,8 @@
 /*
- * Draws boxes: a(x, y, w, h, g) a framed box, a(g) the bar behind a dialog's command buttons,
- * a(g, left, center, right) the buttons, W by H at each command's f and g, and the instance method
- * that CCanvas.N holds, a box with lines of text centred in it.
+ * Draws boxes: paintFrame a framed box, paintCommandBar the bar behind a dialog's command buttons,
+ * paintCommands the buttons, CommandWidth by CommandHeight at each command's x and y, and
+ * paintTextBox, through the instance that CCanvas.frameDrawer holds, a box with lines of text
+ * centred in it.
  */
 using lib;
 using main;
@@ -11,10 +12,10 @@ namespace Calvalor
 {
     public class FrameDrawer
     {
-        public const int W = 70;
-        public const int H = 24;
+        public const int CommandWidth = 70;
+        public const int CommandHeight = 24;
 
-        public static void a(int x, int y, int w, int h, mGraphics g)
+        public static void paintFrame(int x, int y, int w, int h, mGraphics g)
         {
             g.setColor(0x6B4A2B);
             g.fillRect(x, y, w, h);
@@ -22,34 +23,34 @@ namespace Calvalor
             g.fillRect(x + 1, y + 1, w - 2, h - 2);
         }
 
-        public static void a(mGraphics g)
+        public static void paintCommandBar(mGraphics g)
         {
             g.setColor(0x3A2A1A);
-            g.fillRect(0, CCanvas.e2 - H - 4, CCanvas.d2, H + 4);
+            g.fillRect(0, CCanvas.height - CommandHeight - 4, CCanvas.width, CommandHeight + 4);
         }
 
-        public static void a(mGraphics g, Command left, Command center, Command right)
+        public static void paintCommands(mGraphics g, Command left, Command center, Command right)
         {
-            a(g, left);
-            a(g, center);
-            a(g, right);
+            paintCommand(g, left);
+            paintCommand(g, center);
+            paintCommand(g, right);
         }
 
-        private static void a(mGraphics g, Command c)
+        private static void paintCommand(mGraphics g, Command c)
         {
             if (c != null)
             {
-                a(c.f, c.g, W, H, g);
-                mFont.Tahoma8Bold.drawString(g, c.caption, c.f + W / 2, c.g + (H - mFont.Tahoma8Bold.Height) / 2, 2);
+                paintFrame(c.x, c.y, CommandWidth, CommandHeight, g);
+                mFont.Tahoma8Bold.drawString(g, c.caption, c.x + CommandWidth / 2, c.y + (CommandHeight - mFont.Tahoma8Bold.Height) / 2, 2);
             }
         }
 
         /// <summary>
         /// A framed box with the lines centred, 13 units apart, in the font given or Tahoma8Bold.
         /// </summary>
-        public void a(mGraphics g, int x, int y, int w, int h, string[] lines, mFont font)
+        public void paintTextBox(mGraphics g, int x, int y, int w, int h, string[] lines, mFont font)
         {
-            a(x, y, w, h, g);
+            paintFrame(x, y, w, h, g);
             for (int i = 0; i < lines.Length; i++)
             {
                 (font ?? mFont.Tahoma8Bold).drawString(g, lines[i], x + w / 2, y + 4 + i * 13, 2);

@@ -7,6 +7,6 @@ namespace effect
 {
     public class Effect
     {
-        public static MyVT<di> f2 = new MyVT<di>();
+        public static MyVT<WeatherEffect> weatherEffects = new MyVT<WeatherEffect>();
     }
 }

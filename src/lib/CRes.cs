@@ -27,7 +27,7 @@ namespace lib
         /// <summary>
         /// A random number from 0 up to but not including n.
         /// </summary>
-        public static int d(int n)
+        public static int random(int n)
         {
             return r.Next(n);
         }
@@ -62,7 +62,7 @@ namespace lib
         public static void resetTranslate(mGraphics g)
         {
             g.translate(-g.TranslateX, -g.TranslateY);
-            g.setClip(0, 0, main.CCanvas.d2, main.CCanvas.e2);
+            g.setClip(0, 0, main.CCanvas.width, main.CCanvas.height);
         }
     }
 }

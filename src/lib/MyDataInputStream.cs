@@ -1,5 +1,5 @@
 /*
- * Reads big-endian values from a stream, as Java's DataInputStream does. avalable and Position need
+ * Reads big-endian values from a stream, as Java's DataInputStream does. available and Position need
  * a seekable stream (a message payload, a bundled resource); the other reads work on any stream and
  * throw EndOfStreamException when the bytes run out.
  */
@@ -17,7 +17,7 @@ namespace lib
             this.s = s;
         }
 
-        public int avalable()
+        public int available()
         {
             return (int)(s.Length - s.Position);
         }

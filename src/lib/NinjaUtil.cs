@@ -8,12 +8,12 @@ namespace lib
 {
     public class NinjaUtil
     {
-        public static string a(string text, string find, string replace)
+        public static string replace(string text, string find, string replace)
         {
             return text.Replace(find, replace);
         }
 
-        public static void b(string text)
+        public static void platformRequest(string text)
         {
             Process.Start(new ProcessStartInfo(text) { UseShellExecute = true });
         }

@@ -1,9 +1,9 @@
 /*
  * The game canvas that Program.Main runs. load sizes the screen in game units, loads the fonts and
  * the map art and connects to the server. Each tick update runs the server's messages, the game
- * screen, the open dialog J and the notice bar; paint draws them in that order, the dialog on top.
- * Input lands in the static fields that dialogs and screens read: the key arrays, the pointer point
- * and its press and release flags.
+ * screen, the open dialog currentDialog and the notice bar; paint draws them in that order, the
+ * dialog on top. Input lands in the static fields that dialogs and screens read: the key arrays,
+ * the pointer point and its press and release flags.
  */
 using System;
 using Calvalor;
@@ -19,29 +19,29 @@ namespace main
     public class CCanvas : TCanvas, IActionListener
     {
         /// <summary>
-        /// l: the game runs; GameMidlet.exit clears it. a: low detail, which skips the map's
-        /// overlay and weather. h: draws the ground below the map's last row. W2: the pointer
-        /// UI, from hasPointerEvents.
+        /// isRunning: the game runs; GameMidlet.exit clears it. isLowGraphics: low detail, which
+        /// skips the map's overlay and weather. isDrawGround: draws the ground below the map's last
+        /// row. isTouch: the pointer UI, from hasPointerEvents.
         /// </summary>
-        public static bool l_Renamed_Field = true;
-        public static bool a_Renamed_Field;
-        public static bool h_Renamed_Field = true;
-        public static bool W2;
+        public static bool isRunning = true;
+        public static bool isLowGraphics;
+        public static bool isDrawGround = true;
+        public static bool isTouch;
         public static int nRun;
-        public static int d2;
-        public static int e2;
+        public static int width;
+        public static int height;
         public static bool[] keyPressed = new bool[14];
         public static bool[] keyHold = new bool[14];
         /// <summary>
-        /// ae2: the pointer was pressed and not yet used; isPointerJustRelease: it was released
-        /// during the last tick. Both are read at the last pointer point.
+        /// isPointerClick: the pointer was pressed and not yet used; isPointerJustRelease: it was
+        /// released during the last tick. Both are read at the last pointer point.
         /// </summary>
-        public static bool ae2;
+        public static bool isPointerClick;
         public static bool isPointerJustRelease;
         private static int pointerX;
         private static int pointerY;
-        public static Dialog J;
-        public static FrameDrawer N = new FrameDrawer();
+        public static Dialog currentDialog;
+        public static FrameDrawer frameDrawer = new FrameDrawer();
         private static CCanvas me;
         private mGraphics g;
 
@@ -55,12 +55,12 @@ namespace main
             return me;
         }
 
-        public static void f2()
+        public static void clearKeyPressed()
         {
             Array.Clear(keyPressed);
         }
 
-        public static void g2()
+        public static void clearKeyHold()
         {
             Array.Clear(keyHold);
         }
@@ -68,7 +68,7 @@ namespace main
         /// <summary>
         /// True when the last pointer point lies in the rectangle, edges included.
         /// </summary>
-        public static bool b(int x, int y, int w, int h)
+        public static bool isPointerIn(int x, int y, int w, int h)
         {
             return pointerX >= x && pointerX <= x + w && pointerY >= y && pointerY <= y + h;
         }
@@ -96,23 +96,23 @@ namespace main
             switch (id)
             {
             case 8882:
-                J = null;
+                currentDialog = null;
                 break;
             case 8883:
             {
                 Message m = new Message(7);
-                m.writer().writeUTF(((ConfirmDialog)J).inputField.Text);
+                m.writer().writeUTF(((ConfirmDialog)currentDialog).inputField.Text);
                 Session_ME.gI().sendMessage(m);
-                J = null;
+                currentDialog = null;
                 break;
             }
             case 8884:
             {
                 Message m = new Message(8);
-                m.writer().writeUTF(((TextInputDialog)J).nameField.Text);
-                m.writer().writeUTF(((TextInputDialog)J).contentField.Text);
+                m.writer().writeUTF(((TextInputDialog)currentDialog).nameField.Text);
+                m.writer().writeUTF(((TextInputDialog)currentDialog).contentField.Text);
                 Session_ME.gI().sendMessage(m);
-                J = null;
+                currentDialog = null;
                 break;
             }
             }
@@ -120,15 +120,15 @@ namespace main
 
         protected internal override void init()
         {
-            W2 = hasPointerEvents();
+            isTouch = hasPointerEvents();
         }
 
         protected internal override void load()
         {
             // The back buffer keeps what is drawn while a frame draws into an image.
             GraphicsDevice.PresentationParameters.RenderTargetUsage = Microsoft.Xna.Framework.Graphics.RenderTargetUsage.PreserveContents;
-            d2 = ZoomedWidth;
-            e2 = ZoomedHeight;
+            width = ZoomedWidth;
+            height = ZoomedHeight;
             g = new mGraphics(Surface);
             mFont.loadFont();
             TileMap.loadImage();
@@ -138,16 +138,16 @@ namespace main
 
         protected internal override void update()
         {
-            if (!l_Renamed_Field)
+            if (!isRunning)
             {
                 return;
             }
             nRun++;
             Session_ME.gI().update();
             GameScr.gI().update();
-            if (J != null)
+            if (currentDialog != null)
             {
-                J.Update();
+                currentDialog.Update();
             }
             NoticeBoard.Update();
             isPointerJustRelease = false;
@@ -156,12 +156,12 @@ namespace main
         protected internal override void paint(Graphics surface)
         {
             g.setColor(0x70A0D0);
-            g.fillRect(0, 0, d2, e2);
+            g.fillRect(0, 0, width, height);
             GameScr.gI().paint(g);
             NoticeBoard.Paint(g);
-            if (J != null)
+            if (currentDialog != null)
             {
-                J.Paint(g);
+                currentDialog.Paint(g);
             }
         }
 
@@ -169,8 +169,8 @@ namespace main
         {
             pointerX = x;
             pointerY = y;
-            ae2 = true;
-            if (J == null)
+            isPointerClick = true;
+            if (currentDialog == null)
             {
                 GameScr.gI().pointerPressed(x, y);
             }
@@ -191,9 +191,9 @@ namespace main
 
         protected internal override void onKeyPressed(int keyCode)
         {
-            if (J != null)
+            if (currentDialog != null)
             {
-                J.HandleKey(keyCode);
+                currentDialog.HandleKey(keyCode);
             }
         }
 

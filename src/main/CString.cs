@@ -5,14 +5,14 @@ namespace main
 {
     public class CString
     {
-        public static string D = "Close";
-        public static string E = "Clear";
-        public static string F = "OK";
-        public static string bO = "No expiry";
-        public static string eP = "month";
-        public static string eQ = "week";
-        public static string eR = "day";
-        public static string eS = "hour";
-        public static string eU = "minute";
+        public static string close = "Close";
+        public static string clear = "Clear";
+        public static string ok = "OK";
+        public static string noExpiry = "No expiry";
+        public static string month = "month";
+        public static string week = "week";
+        public static string day = "day";
+        public static string hour = "hour";
+        public static string minute = "minute";
     }
 }

@@ -52,7 +52,7 @@ namespace main
 		
 		public void exit()
 		{
-		    CCanvas.l_Renamed_Field = false;
+		    CCanvas.isRunning = false;
 		    System.GC.Collect();
 		    notifyDestroyed();
 		}
@@ -78,9 +78,9 @@ namespace main
 		}
 		
 		public static void DispatchText(string name) {
-		    // Null and empty text are ignored; anything else goes to NinjaUtil.b.
+		    // Null and empty text are ignored; anything else goes to NinjaUtil.platformRequest.
 		    if (name != null && !name.Equals("")) {
-		        lib.NinjaUtil.b(name);
+		        lib.NinjaUtil.platformRequest(name);
 		    }
 		}
 

@@ -476,16 +476,16 @@ namespace map
 				TileMap.mapImg = null;
 				// The id sets below are the same as the first two in PlayAmbientMusic, so the
 				// effect added here and the ambient sound there go to the same areas.
-				if (!main.CCanvas.a_Renamed_Field)
+				if (!main.CCanvas.isLowGraphics)
 				{
 					// mapID <= 4 already covers 0 and every negative id.
 					if (TileMap.mapID == 0 || TileMap.mapID <= 4 || TileMap.mapID >= 16 && TileMap.mapID <= 18 || TileMap.mapID >= 24 && TileMap.mapID <= 27 || TileMap.mapID == 22 || TileMap.mapID == 33 || TileMap.mapID == 34 || TileMap.mapID == 38 || TileMap.mapID == 57 || TileMap.mapID == 58 || TileMap.mapID == 60 || TileMap.mapID == 68 || TileMap.mapID >= 70 && TileMap.mapID <= 75 || TileMap.mapID == 81)
 					{
-						effect.Effect.f2.addElement(new effect.di(1, 10));
+						effect.Effect.weatherEffects.addElement(new effect.WeatherEffect(1, 10));
 					}
 					if (TileMap.mapID >= 39 && TileMap.mapID <= 44 || TileMap.mapID >= 46 && TileMap.mapID <= 48 || TileMap.mapID == 56 || TileMap.mapID >= 62 && TileMap.mapID <= 65)
 					{
-						effect.Effect.f2.addElement(new effect.di(3, lib.CRes.nextInt(150, 200)));
+						effect.Effect.weatherEffects.addElement(new effect.WeatherEffect(3, lib.CRes.nextInt(150, 200)));
 					}
 				}
 			}
@@ -505,9 +505,9 @@ namespace map
 		/// </summary>
 		public static void paint(lib.mGraphics g)
 		{
-			for (int i = screen.GameScr.camX; i < screen.GameScr.width; i++)
+			for (int i = screen.GameScr.camX; i < screen.GameScr.camXEnd; i++)
 			{
-				for (int j = screen.GameScr.camY; j < screen.GameScr.height; j++)
+				for (int j = screen.GameScr.camY; j < screen.GameScr.camYEnd; j++)
 				{
 					// Sheet index is id - 1, so an empty tile gives -1 and is never drawn by the
 					// general path.
@@ -692,16 +692,16 @@ namespace map
 							}
 						}
 						// Bit 16 tiles are shifted horizontally by scaling their offset from
-						// screen.GameScr.bV2 + bF2 by 22/24. Example: tileScale 24, column 10 and
+						// screen.GameScr.cmx + halfWidth by 22/24. Example: tileScale 24, column 10 and
 						// both values 0 give offset 240 and x = 22 * 240 / 24 = 220, 20 pixels
 						// left of the grid position.
 						if ((TileMap.GetFlags(i, j) & 16) == 16)
 						{
-							TileMap.waveOffset = i * TileMap.tileScale - screen.GameScr.bV2 - screen.GameScr.bF2;
-							TileMap.waveX = (TileMap.tileScale - 2) * TileMap.waveOffset / TileMap.tileScale + screen.GameScr.bF2;
+							TileMap.waveOffset = i * TileMap.tileScale - screen.GameScr.cmx - screen.GameScr.halfWidth;
+							TileMap.waveX = (TileMap.tileScale - 2) * TileMap.waveOffset / TileMap.tileScale + screen.GameScr.halfWidth;
 							int rowf = index / TileMap.nGrid;
 							int colf = index % TileMap.nGrid;
-							g.drawRegion(TileMap.tileSheet, rowf * 24, colf * TileMap.tileScale, 24, 24, 0, TileMap.waveX + screen.GameScr.bV2, j * TileMap.tileScale, 0);
+							g.drawRegion(TileMap.tileSheet, rowf * 24, colf * TileMap.tileScale, 24, 24, 0, TileMap.waveX + screen.GameScr.cmx, j * TileMap.tileScale, 0);
 						}
 						else
 						{
@@ -732,11 +732,11 @@ namespace map
 		/// <summary>
 		/// Draws the minimap frame, the cached whole-map image, the player and party markers. The
 		/// map image is rebuilt only when missing or its texture was disposed, for example after
-		/// BuildTileFlags cleared it. Nothing is drawn when main.CCanvas.d2 is 176 or less.
+		/// BuildTileFlags cleared it. Nothing is drawn when main.CCanvas.width is 176 or less.
 		/// </summary>
 		public static void paintMiniMap(lib.mGraphics g)
 		{
-			if (main.CCanvas.d2 <= 176)
+			if (main.CCanvas.width <= 176)
 			{
 				return;
 			}
@@ -834,26 +834,26 @@ namespace map
 				}
 			}
 			lib.CRes.resetTranslate(g);
-			if (main.CCanvas.W2)
+			if (main.CCanvas.isTouch)
 			{
-				g.drawImage(screen.GameScr.by_Renamed_Field, TileMap.miniMapX - 1, TileMap.miniMapY, 0);
+				g.drawImage(screen.GameScr.miniMapFrame, TileMap.miniMapX - 1, TileMap.miniMapY, 0);
 			}
 		}
 		/// <summary>
 		/// Draws what must appear in front of the tiles: water images for bit 2048 and bit 64
 		/// tiles, and the bit-256 tiles that paint skipped. Then, when the view reaches the bottom
 		/// of the map, it repeats the second-to-last row's sprite four rows downward. Nothing is
-		/// drawn while main.CCanvas.a_Renamed_Field is set.
+		/// drawn while main.CCanvas.isLowGraphics is set.
 		/// </summary>
 		public static void PaintOverlay(lib.mGraphics var0)
 		{
-			if (main.CCanvas.a_Renamed_Field)
+			if (main.CCanvas.isLowGraphics)
 			{
 				return;
 			}
-			for (int i = screen.GameScr.camX; i < screen.GameScr.width; i++)
+			for (int i = screen.GameScr.camX; i < screen.GameScr.camXEnd; i++)
 			{
-				for (int j = screen.GameScr.camY; j < screen.GameScr.height; j++)
+				for (int j = screen.GameScr.camY; j < screen.GameScr.camYEnd; j++)
 				{
 					Image GG;
 					if (TileMap.TileStyle == 4)
@@ -883,11 +883,11 @@ namespace map
 			}
 			// The bottom fill runs only outside style 4, with both main.CCanvas flags set, and
 			// when the visible rows reach at least height - 2.
-			if (TileMap.TileStyle == 4 || !main.CCanvas.W2 || !main.CCanvas.h_Renamed_Field || screen.GameScr.height < TileMap.height - 2)
+			if (TileMap.TileStyle == 4 || !main.CCanvas.isTouch || !main.CCanvas.isDrawGround || screen.GameScr.camYEnd < TileMap.height - 2)
 			{
 				return;
 			}
-			for (int i = screen.GameScr.camX; i < screen.GameScr.width; i++)
+			for (int i = screen.GameScr.camX; i < screen.GameScr.camXEnd; i++)
 			{
 				// Example: height 30 gives row 28, and the copies go to rows 29 to 32, past the
 				// last grid row.
@@ -1026,7 +1026,7 @@ namespace map
 			try
 			{
 				lib.MyDataInputStream ds = new lib.MyDataInputStream(lib.Rms.getResourceAsStream("/map/" + map));
-				TileMap.mapData[map] = new byte[ds.avalable()];
+				TileMap.mapData[map] = new byte[ds.available()];
 				ds.readFully(TileMap.mapData[map]);
 				ds.close();
 			}
@@ -1055,7 +1055,7 @@ namespace map
 				// The position is saved and restored so the same bytes can be both cached and
 				// parsed.
 				long read = ds.Position;
-				TileMap.mapData[TileMap.mapID] = new byte[ds.avalable()];
+				TileMap.mapData[TileMap.mapID] = new byte[ds.available()];
 				ds.read(TileMap.mapData[TileMap.mapID], 0, TileMap.mapData[TileMap.mapID].Length);
 				ds.Position = read;
 				TileMap.width = ds.readUnsignedByte();

@@ -17,17 +17,17 @@ namespace model
 		private int margin = 40;
 		public ConfirmDialog()
 		{
-			// The margin is 40, or 10 when CCanvas.d2 is 176 or less. The field is inset margin +
-			// 10 on both sides, so at d2 320 it starts at 50 and is 220 wide.
-			if (CCanvas.d2 <= 176)
+			// The margin is 40, or 10 when CCanvas.width is 176 or less. The field is inset margin +
+			// 10 on both sides, so at width 320 it starts at 50 and is 220 wide.
+			if (CCanvas.width <= 176)
 			{
 				this.margin = 10;
 			}
 			this.inputField = new TField();
 			this.inputField.x = this.margin + 10;
-			this.inputField.y = CCanvas.e2 - CScreen.g - 43;
-			this.inputField.width = CCanvas.d2 - 2 * (this.margin + 10);
-			this.inputField.height = CScreen.g + 2;
+			this.inputField.y = CCanvas.height - CScreen.rowHeight - 43;
+			this.inputField.width = CCanvas.width - 2 * (this.margin + 10);
+			this.inputField.height = CScreen.rowHeight + 2;
 			this.inputField.isFocus = true;
 			this.RightCommand = this.inputField.cmdClear;
 		}
@@ -36,29 +36,29 @@ namespace model
 			try
 			{
 				this.inputField.Text = "";
-				this.inputField.IputType = inputType;
-				this.lines = mFont.Tahoma8Bold.WrapLinesToArray(text, CCanvas.d2 - (this.margin << 1));
+				this.inputField.InputType = inputType;
+				this.lines = mFont.Tahoma8Bold.WrapLinesToArray(text, CCanvas.width - (this.margin << 1));
 				// A new left command is built on every call to Open.
-				this.LeftCommand = new Command(CString.D, CCanvas.gI(), 8882, null);
+				this.LeftCommand = new Command(CString.close, CCanvas.gI(), 8882, null);
 				this.CenterCommand = centerCommand;
 				// Command positions are set only here, because this dialog has no Update override
 				// that would move them.
 				if (this.LeftCommand != null)
 				{
-					this.LeftCommand.f = CCanvas.d2 / 2 - 160;
-					this.LeftCommand.g = CCanvas.e2 - 26;
+					this.LeftCommand.x = CCanvas.width / 2 - 160;
+					this.LeftCommand.y = CCanvas.height - 26;
 				}
 				if (this.CenterCommand != null)
 				{
-					this.CenterCommand.f = CCanvas.d2 / 2 - 35;
-					this.CenterCommand.g = CCanvas.e2 - 26;
+					this.CenterCommand.x = CCanvas.width / 2 - 35;
+					this.CenterCommand.y = CCanvas.height - 26;
 				}
 				if (this.RightCommand != null)
 				{
-					this.RightCommand.f = CCanvas.d2 / 2 + 88;
-					this.RightCommand.g = CCanvas.e2 - 26;
+					this.RightCommand.x = CCanvas.width / 2 + 88;
+					this.RightCommand.y = CCanvas.height - 26;
 				}
-				CCanvas.J = this;
+				CCanvas.currentDialog = this;
 			}
 			catch (Exception ex)
 			{
@@ -68,7 +68,7 @@ namespace model
 		public override void Paint(mGraphics g)
 		{
 			// The box height stays 69 however many lines the prompt wraps into.
-			CCanvas.N.a(g, this.margin, CCanvas.e2 - 77 - CScreen.i, CCanvas.d2 - (this.margin << 1), 69, this.lines, null);
+			CCanvas.frameDrawer.paintTextBox(g, this.margin, CCanvas.height - 77 - CScreen.softKeyHeight, CCanvas.width - (this.margin << 1), 69, this.lines, null);
 			this.inputField.paint(g);
 			base.Paint(g);
 		}

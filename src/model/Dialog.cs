@@ -19,9 +19,9 @@ namespace model
 		{
 			// Undoes any current translation so that drawing starts at the origin.
 			g.translate(-g.TranslateX, -g.TranslateY);
-			g.setClip(0, 0, main.CCanvas.d2, main.CCanvas.e2);
-			Calvalor.FrameDrawer.a(g);
-			Calvalor.FrameDrawer.a(g, this.LeftCommand, this.CenterCommand, this.RightCommand);
+			g.setClip(0, 0, main.CCanvas.width, main.CCanvas.height);
+			Calvalor.FrameDrawer.paintCommandBar(g);
+			Calvalor.FrameDrawer.paintCommands(g, this.LeftCommand, this.CenterCommand, this.RightCommand);
 		}
 		public virtual void HandleKey(int keyCode)
 		{
@@ -62,47 +62,47 @@ namespace model
 			// The centre command is checked first, then left, then right. The key flag and the
 			// pointer state are cleared before the command runs; otherwise the same press would
 			// fire it again on the next Update.
-			if (this.CenterCommand != null && (CCanvas.keyHold[5] || CScreen.a(this.CenterCommand)))
+			if (this.CenterCommand != null && (CCanvas.keyHold[5] || CScreen.isPointerReleasedOn(this.CenterCommand)))
 			{
 				CCanvas.keyHold[5] = false;
-				CCanvas.ae2 = false;
-				CScreen.d2 = -1;
+				CCanvas.isPointerClick = false;
+				CScreen.selectedIndex = -1;
 				CCanvas.isPointerJustRelease = false;
 				if (this.CenterCommand != null)
 				{
 					Music.play(1, 10f);
-					this.CenterCommand.a();
+					this.CenterCommand.perform();
 				}
-				CScreen.d2 = -1;
+				CScreen.selectedIndex = -1;
 			}
-			if (this.LeftCommand != null && (CCanvas.keyHold[12] || CScreen.a(this.LeftCommand)))
+			if (this.LeftCommand != null && (CCanvas.keyHold[12] || CScreen.isPointerReleasedOn(this.LeftCommand)))
 			{
 				CCanvas.keyHold[12] = false;
-				CCanvas.ae2 = false;
-				CScreen.d2 = -1;
+				CCanvas.isPointerClick = false;
+				CScreen.selectedIndex = -1;
 				CCanvas.isPointerJustRelease = false;
 				if (this.LeftCommand != null)
 				{
 					Music.play(1, 10f);
-					this.LeftCommand.a();
+					this.LeftCommand.perform();
 				}
-				CScreen.d2 = -1;
+				CScreen.selectedIndex = -1;
 			}
-			if (this.RightCommand != null && (CCanvas.keyHold[13] || CScreen.a(this.RightCommand)))
+			if (this.RightCommand != null && (CCanvas.keyHold[13] || CScreen.isPointerReleasedOn(this.RightCommand)))
 			{
 				CCanvas.keyHold[13] = false;
-				CCanvas.ae2 = false;
+				CCanvas.isPointerClick = false;
 				CCanvas.isPointerJustRelease = false;
-				CScreen.d2 = -1;
+				CScreen.selectedIndex = -1;
 				if (this.RightCommand != null)
 				{
 					Music.play(1, 10f);
-					this.RightCommand.a();
+					this.RightCommand.perform();
 				}
-				CScreen.d2 = -1;
+				CScreen.selectedIndex = -1;
 			}
-			CCanvas.f2();
-			CCanvas.g2();
+			CCanvas.clearKeyPressed();
+			CCanvas.clearKeyHold();
 		}
 	}
 }

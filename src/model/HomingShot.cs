@@ -1,6 +1,6 @@
 /*
  * Moves a projectile that first falls in an arc and then homes on the first character in
- * GameScr.charVector. It removes itself from GameScr.ac2 on contact. With no constructor every
+ * GameScr.charVector. It removes itself from GameScr.homingShots on contact. With no constructor every
  * field starts at 0, so a new shot begins in the homing branch.
  */
 using System;
@@ -60,7 +60,7 @@ namespace model
 			}
 			player.Char target = GameScr.charVector.elementAt(0);
 			this.targetX = target.x;
-			this.targetY = target.y - target.aI2;
+			this.targetY = target.y - target.halfHeight;
 			// The shot moves by the previous tick's velocity before the new one is computed. Speed
 			// rises by 1 every tick, so the shot keeps speeding up.
 			this.x += this.vx;
@@ -74,11 +74,11 @@ namespace model
 			{
 				this.frame = 0;
 			}
-			// The contact box extends target.aH2 on each side horizontally and target.aI2
+			// The contact box extends target.halfWidth on each side horizontally and target.halfHeight
 			// vertically around the aimed point.
-			if (this.x < this.targetX + target.aH2 && this.x > this.targetX - target.aH2 && this.y < this.targetY + target.aI2 && this.y > this.targetY - target.aI2)
+			if (this.x < this.targetX + target.halfWidth && this.x > this.targetX - target.halfWidth && this.y < this.targetY + target.halfHeight && this.y > this.targetY - target.halfHeight)
 			{
-				GameScr.ac2.removeElement(this);
+				GameScr.homingShots.removeElement(this);
 			}
 		}
 		static HomingShot()

@@ -11,7 +11,7 @@ namespace model
 	public sealed class Item
 	{
 		public ItemInfo info;
-		public MyVT<bd2> options;
+		public MyVT<ItemOptionValue> options;
 		public int slot;
 		public int index;
 		public int numb;
@@ -25,23 +25,23 @@ namespace model
 		public int sellYen;
 		public int kind;
 		public bool isMarked;
-		public ar2 attachment;
+		public ItemAttachment attachment;
 		public int extraValue;
 		public javax.microedition.lcdui.Image img;
 		public Item mClone()
 		{
 			Item item = new Item();
 			item.info = this.info;
-			// Each option is copied into a new bd2 with the same c2 and a2, so changing a2 on the
-			// clone leaves this item's options unchanged.
+			// Each option is copied into a new ItemOptionValue with the same template and value, so
+			// changing value on the clone leaves this item's options unchanged.
 			if (this.options != null)
 			{
-				item.options = new MyVT<bd2>();
+				item.options = new MyVT<ItemOptionValue>();
 				for (int i = 0; i < this.options.size(); i++)
 				{
-					bd2 copy = new bd2();
-					copy.c2 = this.options.elementAt(i).c2;
-					copy.a2 = this.options.elementAt(i).a2;
+					ItemOptionValue copy = new ItemOptionValue();
+					copy.template = this.options.elementAt(i).template;
+					copy.value = this.options.elementAt(i).value;
 					item.options.addElement(copy);
 				}
 			}
@@ -85,38 +85,38 @@ namespace model
 				int j = 0;
 				while (j < item.options.size())
 				{
-					bd2 option = item.options.elementAt(j);
-					// The step per level depends on the option's c2.index: 15 for 6–7; 10 for 8, 9
+					ItemOptionValue option = item.options.elementAt(j);
+					// The step per level depends on the option's template.index: 15 for 6–7; 10 for 8, 9
 					// and 19; 5 for 10–15, 17, 18 and 20; 150 for 21–26; 3 for 16. Other options
 					// are left unchanged. For example, going from level 2 to 5 adds 45 to index 6
 					// and 450 to index 21.
-					if (option.c2.index == 6 || option.c2.index == 7)
+					if (option.template.index == 6 || option.template.index == 7)
 					{
-						option.a2 += delta * 15;
+						option.value += delta * 15;
 					}
 					else
 					{
-						if (option.c2.index == 8 || option.c2.index == 9 || option.c2.index == 19)
+						if (option.template.index == 8 || option.template.index == 9 || option.template.index == 19)
 						{
-							option.a2 += delta * 10;
+							option.value += delta * 10;
 						}
 						else
 						{
-							if (option.c2.index == 10 || option.c2.index == 11 || option.c2.index == 12 || option.c2.index == 13 || option.c2.index == 14 || option.c2.index == 15 || option.c2.index == 17 || option.c2.index == 18 || option.c2.index == 20)
+							if (option.template.index == 10 || option.template.index == 11 || option.template.index == 12 || option.template.index == 13 || option.template.index == 14 || option.template.index == 15 || option.template.index == 17 || option.template.index == 18 || option.template.index == 20)
 							{
-								option.a2 += delta * 5;
+								option.value += delta * 5;
 							}
 							else
 							{
-								if (option.c2.index == 21 || option.c2.index == 22 || option.c2.index == 23 || option.c2.index == 24 || option.c2.index == 25 || option.c2.index == 26)
+								if (option.template.index == 21 || option.template.index == 22 || option.template.index == 23 || option.template.index == 24 || option.template.index == 25 || option.template.index == 26)
 								{
-									option.a2 += delta * 150;
+									option.value += delta * 150;
 								}
 								else
 								{
-									if (option.c2.index == 16)
+									if (option.template.index == 16)
 									{
-										option.a2 += delta * 3;
+										option.value += delta * 3;
 									}
 								}
 							}
@@ -134,10 +134,10 @@ namespace model
 		}
 		public string GetExpiryText()
 		{
-			// A time of zero or less returns CString.bO.
+			// A time of zero or less returns CString.noExpiry.
 			if (this.timeLeft <= 0L)
 			{
-				return CString.bO;
+				return CString.noExpiry;
 			}
 			SupportClass.CalendarClass calendar = new SupportClass.CalendarClass();
 			// Here timeLeft is read as a point in time in milliseconds. One is added to the month
@@ -167,7 +167,7 @@ namespace model
 			// timeLeft is converted from milliseconds to seconds, and the largest unit it fills is
 			// chosen: 30 days, 7 days, 1 day, 1 hour or 1 minute. The whole count is printed with
 			// that unit's CString text. For example, 90,000,000 ms is 90,000 s, which is at least
-			// a day but under a week, giving "1 " plus CString.eR.
+			// a day but under a week, giving "1 " plus CString.day.
 			if (this.timeLeft > 0L)
 			{
 				if (this.timeLeft / 1000L < 2592000L)
@@ -187,7 +187,7 @@ namespace model
 								{
 									this.timeLeft / 1000L / 60L,
 									" ",
-									CString.eU
+									CString.minute
 								});
 							}
 							else
@@ -196,7 +196,7 @@ namespace model
 								{
 									this.timeLeft / 1000L / 3600L,
 									" ",
-									CString.eS
+									CString.hour
 								});
 							}
 						}
@@ -206,7 +206,7 @@ namespace model
 							{
 								this.timeLeft / 1000L / 86400L,
 								" ",
-								CString.eR
+								CString.day
 							});
 						}
 					}
@@ -216,7 +216,7 @@ namespace model
 						{
 							this.timeLeft / 1000L / 604800L,
 							" ",
-							CString.eQ
+							CString.week
 						});
 					}
 				}
@@ -226,13 +226,13 @@ namespace model
 					{
 						this.timeLeft / 1000L / 2592000L,
 						" ",
-						CString.eP
+						CString.month
 					});
 				}
 			}
 			else
 			{
-				return CString.bO;
+				return CString.noExpiry;
 			}
 		}
 		public void ClearExpiredTime()
@@ -318,15 +318,15 @@ namespace model
 		public bool isHaveOption(int k)
 		{
 			// Null options give false and null entries are skipped; an option matches when its
-			// c2.index equals k.
+			// template.index equals k.
 			if (this.options == null)
 			{
 				return false;
 			}
 			for (int i = 0; i < this.options.size(); i++)
 			{
-				bd2 option;
-				if ((option = this.options.elementAt(i)) != null && option.c2.index == k)
+				ItemOptionValue option;
+				if ((option = this.options.elementAt(i)) != null && option.template.index == k)
 				{
 					return true;
 				}
@@ -341,9 +341,9 @@ namespace model
 			}
 			for (int i = 0; i < this.options.size(); i++)
 			{
-				bd2 option;
-				// Works like isHaveOption but compares each option's c2.c with k.
-				if ((option = this.options.elementAt(i)) != null && option.c2.c == k)
+				ItemOptionValue option;
+				// Works like isHaveOption but compares each option's template.type with k.
+				if ((option = this.options.elementAt(i)) != null && option.template.type == k)
 				{
 					return true;
 				}

@@ -1,12 +1,12 @@
 /*
- * Holds an option's id, rate and kind as small signed values.
+ * Holds an option's id and its dx and dy offsets as small signed values.
  */
 namespace model
 {
 	public sealed class ItemOption
 	{
 		public short id;
-		public sbyte rate;
-		public sbyte kind;
+		public sbyte dx;
+		public sbyte dy;
 	}
 }

@@ -1,11 +1,11 @@
 /*
- * An item option's template: index its id, c its type.
+ * An item option's template: index its id, type its type.
  */
 namespace model
 {
     public sealed class ItemOptionTemplate
     {
         public int index;
-        public int c;
+        public int type;
     }
 }

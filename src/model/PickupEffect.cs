@@ -1,9 +1,9 @@
 /*
- * Animates pickup sparkles in one of two modes and removes itself from GameScr.fs2 when done. Mode
- * 1 comes from the owner constructor: the effect rises to originY and then chases the owner. Mode
- * 2 comes from the centre constructor: five particles float upward and bounce sideways within 20
- * pixels of the centre. In both modes Paint switches between images 1433 and 1434 based on
- * CCanvas.nRun.
+ * Animates pickup sparkles in one of two modes and removes itself from GameScr.pickupEffects when
+ * done. Mode 1 comes from the owner constructor: the effect rises to originY and then chases the
+ * owner. Mode 2 comes from the centre constructor: five particles float upward and bounce sideways
+ * within 20 pixels of the centre. In both modes Paint switches between images 1433 and 1434 based
+ * on CCanvas.nRun.
  */
 using System;
 using lib;
@@ -30,8 +30,8 @@ namespace model
 			x = startX;
 			y = startY;
 			originX = startX;
-			// The rise ends CRes.d(40) + 20 above the start point.
-			originY = startY - (CRes.d(40) + 20);
+			// The rise ends CRes.random(40) + 20 above the start point.
+			originY = startY - (CRes.random(40) + 20);
 			phase = 1;
 			mode = 1;
 			this.owner = owner;
@@ -60,7 +60,7 @@ namespace model
 			{
 				if (this.owner == null)
 				{
-					GameScr.fs2.removeElement(this);
+					GameScr.pickupEffects.removeElement(this);
 					return;
 				}
 				if (this.phase == 1)
@@ -97,14 +97,14 @@ namespace model
 						this.y += (this.owner.y - this.y) / 4;
 					}
 					// After 100 chase ticks the timer goes negative and the effect snaps onto the
-					// owner at y minus half of aG2. It is removed once the timer reaches -6.
+					// owner at y minus half of height. It is removed once the timer reaches -6.
 					if (this.timer < 0)
 					{
 						this.x = this.owner.x;
-						this.y = this.owner.y - this.owner.aG2 / 2;
+						this.y = this.owner.y - this.owner.height / 2;
 						if (this.timer < -5)
 						{
-							GameScr.fs2.removeElement(this);
+							GameScr.pickupEffects.removeElement(this);
 							return;
 						}
 					}
@@ -114,7 +114,7 @@ namespace model
 						// out, the effect is removed at once.
 						if (CRes.abs(this.owner.x - this.x) < 10 && CRes.abs(this.owner.y - this.y) < 10)
 						{
-							GameScr.fs2.removeElement(this);
+							GameScr.pickupEffects.removeElement(this);
 							return;
 						}
 					}
@@ -143,7 +143,7 @@ namespace model
 						// The whole effect is removed as soon as any particle passes above y 0.
 						if (this.particleY[l] < 0)
 						{
-							GameScr.fs2.removeElement(this);
+							GameScr.pickupEffects.removeElement(this);
 						}
 					}
 				}

@@ -41,54 +41,54 @@ namespace model
 			this.labelWidth = ((mFont.Tahoma8Bold.getWidth(nameTitle) <= mFont.Tahoma8Bold.getWidth(contentTitle)) ? mFont.Tahoma8Bold.getWidth(contentTitle) : mFont.Tahoma8Bold.getWidth(nameTitle));
 			this.margin = 40;
 			this.focusedIndex = 0;
-			// Example with margin 40, CCanvas.d2 320 and labelWidth 45: both fields start at x 95
-			// and are 175 wide, so they end at 270, which is margin + 10 short of d2. At d2 176 or
+			// Example with margin 40, CCanvas.width 320 and labelWidth 45: both fields start at x 95
+			// and are 175 wide, so they end at 270, which is margin + 10 short of width. At width 176 or
 			// less the margin drops to 10.
-			if (CCanvas.d2 <= 176)
+			if (CCanvas.width <= 176)
 			{
 				this.margin = 10;
 			}
 			this.nameField.x = this.margin + this.labelWidth + 10;
-			// The name field sits CScreen.g + 7 above the content field and each field is g + 2
+			// The name field sits CScreen.rowHeight + 7 above the content field and each field is rowHeight + 2
 			// high, which leaves a 5 pixel gap between them.
-			this.nameField.y = CCanvas.e2 - 2 * CScreen.g - 50;
-			this.nameField.width = CCanvas.d2 - 2 * this.margin - this.labelWidth - 20;
-			this.nameField.height = CScreen.g + 2;
+			this.nameField.y = CCanvas.height - 2 * CScreen.rowHeight - 50;
+			this.nameField.width = CCanvas.width - 2 * this.margin - this.labelWidth - 20;
+			this.nameField.height = CScreen.rowHeight + 2;
 			this.nameField.isFocus = true;
 			this.nameField.title = nameTitle;
 			this.contentField.x = this.margin + this.labelWidth + 10;
-			this.contentField.y = CCanvas.e2 - CScreen.g - 43;
-			this.contentField.width = CCanvas.d2 - 2 * this.margin - this.labelWidth - 20;
-			this.contentField.height = CScreen.g + 2;
+			this.contentField.y = CCanvas.height - CScreen.rowHeight - 43;
+			this.contentField.width = CCanvas.width - 2 * this.margin - this.labelWidth - 20;
+			this.contentField.height = CScreen.rowHeight + 2;
 			this.contentField.title = contentTitle;
 			this.RightCommand = this.nameField.cmdClear;
 		}
 		public void OpenWithText(string text, Command leftCommand, Command centerCommand, int nameInputType, int contentInputType)
 		{
 			this.nameField.Text = "";
-			this.nameField.IputType = nameInputType;
+			this.nameField.InputType = nameInputType;
 			this.contentField.Text = "";
-			this.contentField.IputType = contentInputType;
-			// The wrap width is three margins narrower than CCanvas.d2, so margin must already be
+			this.contentField.InputType = contentInputType;
+			// The wrap width is three margins narrower than CCanvas.width, so margin must already be
 			// set by LayoutFields.
-			this.lines = mFont.Tahoma8Bold.WrapLinesToArray(text, CCanvas.d2 - this.margin * 3);
+			this.lines = mFont.Tahoma8Bold.WrapLinesToArray(text, CCanvas.width - this.margin * 3);
 			// This count drives the box height in Paint.
-			this.lineCount = mFont.Tahoma8Bold.WrapLines(text, CCanvas.d2 - this.margin * 3).size();
+			this.lineCount = mFont.Tahoma8Bold.WrapLines(text, CCanvas.width - this.margin * 3).size();
 			SupportClass.WriteLine("line value:" + this.lineCount);
 			this.LeftCommand = leftCommand;
 			this.CenterCommand = centerCommand;
-			CCanvas.J = this;
+			CCanvas.currentDialog = this;
 		}
 		public override void Paint(mGraphics g)
 		{
 			// Each wrapped line adds 13 to both the top offset and the height, so the box's bottom
-			// edge stays at e2 - 5 - CScreen.i however many lines there are.
-			CCanvas.N.a(g, this.margin, CCanvas.e2 - 85 - CScreen.i - this.lineCount * 13, CCanvas.d2 - (this.margin << 1), 80 + this.lineCount * 13, this.lines, null);
+			// edge stays at height - 5 - CScreen.softKeyHeight however many lines there are.
+			CCanvas.frameDrawer.paintTextBox(g, this.margin, CCanvas.height - 85 - CScreen.softKeyHeight - this.lineCount * 13, CCanvas.width - (this.margin << 1), 80 + this.lineCount * 13, this.lines, null);
 			mFont.Tahoma8Bold.drawString(g, this.nameField.title + ": ", this.nameField.x - this.labelWidth - 5, this.nameField.y + 5, 0);
 			this.nameField.paint(g);
 			// Restores the full clip after the first field paints, so the second label is drawn
 			// with the full clip whatever that paint left set.
-			g.setClip(0, 0, CCanvas.d2, CCanvas.e2);
+			g.setClip(0, 0, CCanvas.width, CCanvas.height);
 			mFont.Tahoma8Bold.drawString(g, this.contentField.title + ": ", this.contentField.x - this.labelWidth - 5, this.contentField.y + 5, 0);
 			this.contentField.paint(g);
 			base.Paint(g);
@@ -133,34 +133,34 @@ namespace model
 				this.RightCommand = this.contentField.cmdClear;
 				this.contentField.update();
 			}
-			if (CCanvas.W2 && CCanvas.isPointerJustRelease && CCanvas.ae2)
+			if (CCanvas.isTouch && CCanvas.isPointerJustRelease && CCanvas.isPointerClick)
 			{
-				if (CCanvas.b(this.nameField.x, this.nameField.y, this.nameField.width, this.nameField.height))
+				if (CCanvas.isPointerIn(this.nameField.x, this.nameField.y, this.nameField.width, this.nameField.height))
 				{
 					this.focusedIndex = 0;
 				}
-				if (CCanvas.b(this.contentField.x, this.contentField.y, this.contentField.width, this.contentField.height))
+				if (CCanvas.isPointerIn(this.contentField.x, this.contentField.y, this.contentField.width, this.contentField.height))
 				{
 					this.focusedIndex = 1;
 				}
 			}
 			// Positions are reset every frame because RightCommand changes with focus. All three
-			// commands sit at e2 - 26: left at d2/2 - 160, centre at d2/2 - 35 and right at d2/2 +
+			// commands sit at height - 26: left at width/2 - 160, centre at width/2 - 35 and right at width/2 +
 			// 88.
 			if (this.LeftCommand != null)
 			{
-				this.LeftCommand.f = CCanvas.d2 / 2 - 160;
-				this.LeftCommand.g = CCanvas.e2 - 26;
+				this.LeftCommand.x = CCanvas.width / 2 - 160;
+				this.LeftCommand.y = CCanvas.height - 26;
 			}
 			if (this.CenterCommand != null)
 			{
-				this.CenterCommand.f = CCanvas.d2 / 2 - 35;
-				this.CenterCommand.g = CCanvas.e2 - 26;
+				this.CenterCommand.x = CCanvas.width / 2 - 35;
+				this.CenterCommand.y = CCanvas.height - 26;
 			}
 			if (this.RightCommand != null)
 			{
-				this.RightCommand.f = CCanvas.d2 / 2 + 88;
-				this.RightCommand.g = CCanvas.e2 - 26;
+				this.RightCommand.x = CCanvas.width / 2 + 88;
+				this.RightCommand.y = CCanvas.height - 26;
 			}
 			base.Update();
 		}

@@ -38,7 +38,7 @@ namespace network
                 case 1:
                 {
                     string text = ds.readUTF();
-                    if (ds.avalable() > 0)
+                    if (ds.available() > 0)
                     {
                         NoticeBoard.PushStyled(text, ds.readShort(), mFont.TahomaBoldRed);
                     }
@@ -53,13 +53,13 @@ namespace network
                     Char.myChar().mInfo.clazzId = ds.readByte();
                     break;
                 case 3:
-                    GameScr.q2 = new OptionSlots[ds.readUnsignedByte()];
-                    for (int i = 0; i < GameScr.q2.Length; i++)
+                    GameScr.spriteSets = new OptionSlots[ds.readUnsignedByte()];
+                    for (int i = 0; i < GameScr.spriteSets.Length; i++)
                     {
-                        GameScr.q2[i] = new OptionSlots(ds.readByte());
-                        for (int j = 0; j < GameScr.q2[i].slots.Length; j++)
+                        GameScr.spriteSets[i] = new OptionSlots(ds.readByte());
+                        for (int j = 0; j < GameScr.spriteSets[i].slots.Length; j++)
                         {
-                            GameScr.q2[i].slots[j] = new ItemOption { id = ds.readShort(), rate = ds.readByte(), kind = ds.readByte() };
+                            GameScr.spriteSets[i].slots[j] = new ItemOption { id = ds.readShort(), dx = ds.readByte(), dy = ds.readByte() };
                         }
                     }
                     NPC.npcs = new NPCInfo[ds.readUnsignedByte()];
@@ -67,14 +67,14 @@ namespace network
                     {
                         NPC.npcs[i] = new NPCInfo { id = ds.readByte(), name = ds.readUTF(), SpriteSetC = ds.readUnsignedByte(), SpriteSetE = ds.readUnsignedByte(), SpriteSetD = ds.readUnsignedByte() };
                     }
-                    GameScr.r2 = new QuestMarker[ds.readUnsignedByte()];
+                    GameScr.questMarkers = new QuestMarker[ds.readUnsignedByte()];
                     for (int n = ds.readUnsignedByte(); n > 0; n--)
                     {
-                        QuestMarker marker = GameScr.r2[ds.readUnsignedByte()] = new QuestMarker();
-                        marker.b2 = new QuestMarkerFrame[ds.readUnsignedByte()];
-                        for (int j = 0; j < marker.b2.Length; j++)
+                        QuestMarker marker = GameScr.questMarkers[ds.readUnsignedByte()] = new QuestMarker();
+                        marker.frames = new QuestMarkerFrame[ds.readUnsignedByte()];
+                        for (int j = 0; j < marker.frames.Length; j++)
                         {
-                            marker.b2[j] = new QuestMarkerFrame { c2 = ds.readShort(), a2 = ds.readByte(), b2 = ds.readByte() };
+                            marker.frames[j] = new QuestMarkerFrame { imageId = ds.readShort(), dx = ds.readByte(), dy = ds.readByte() };
                         }
                     }
                     break;
@@ -99,7 +99,7 @@ namespace network
                         int y = ds.readShort();
                         GameScr.npcVector.addElement(new NPC(n, ds.readByte(), x, y, info));
                     }
-                    if (ds.avalable() > 0)
+                    if (ds.available() > 0)
                     {
                         TileMap.loadMap(ds);
                     }
@@ -115,7 +115,7 @@ namespace network
                 }
                 case 5:
                 {
-                    Char.myChar().s = ds.readShort();
+                    Char.myChar().questId = ds.readShort();
                     sbyte step = ds.readByte();
                     string name = ds.readUTF();
                     string detail = ds.readUTF();
@@ -129,7 +129,7 @@ namespace network
                     {
                         require[i] = ds.readShort();
                     }
-                    Char.myChar().mainNV = new Quest((short)Char.myChar().s, step, name, detail, steps, require, ds.readShort());
+                    Char.myChar().mainNV = new Quest((short)Char.myChar().questId, step, name, detail, steps, require, ds.readShort());
                     GameScr.taskNpcId = ds.readByte();
                     NPC.ResetAll();
                     break;
@@ -144,7 +144,7 @@ namespace network
                 case 7:
                 {
                     string text = ds.readUTF();
-                    new ConfirmDialog().Open(text, new Command(CString.F, CCanvas.gI(), 8883, null), ds.readInt());
+                    new ConfirmDialog().Open(text, new Command(CString.ok, CCanvas.gI(), 8883, null), ds.readInt());
                     break;
                 }
                 case 8:
@@ -152,7 +152,7 @@ namespace network
                     string text = ds.readUTF();
                     TextInputDialog dialog = new TextInputDialog();
                     dialog.LayoutFields(ds.readUTF(), ds.readUTF());
-                    dialog.OpenWithText(text, new Command(CString.D, CCanvas.gI(), 8882, null), new Command(CString.F, CCanvas.gI(), 8884, null), ds.readInt(), ds.readInt());
+                    dialog.OpenWithText(text, new Command(CString.close, CCanvas.gI(), 8882, null), new Command(CString.ok, CCanvas.gI(), 8884, null), ds.readInt(), ds.readInt());
                     break;
                 }
                 }

@@ -1,8 +1,9 @@
 /*
- * A character on the map: position x, y (feet), state, database id iddb, main quest id s, class in
- * mInfo, main quest mainNV and the NPC it has selected, actNPC. aG2 is its height, aH2 and aI2 the
- * half width and half height of its hit box; aM2 is its frame in t2 and moveLR 1 when it faces
- * right. An NPC keeps its quest marker in bv2 and the marker's frame in bu2. myChar() is the
+ * A character on the map: position x, y (feet), state, database id iddb, main quest id questId,
+ * class in mInfo, main quest mainNV and the NPC it has selected, actNPC. height is its height,
+ * halfWidth and halfHeight the half width and half height of its hit box; frame is its frame in
+ * bodyFrames and moveLR 1 when it faces right. An NPC keeps its quest marker in questMarker and the
+ * marker's frame in markerFrame. myChar() is the
  * player's own character.
  */
 using lib;
@@ -19,7 +20,7 @@ namespace player
         /// Body frames: [frame][part: head, body, legs][slot in the part's sprite set, dx, height
         /// above the feet].
         /// </summary>
-        public static int[][][] t2 = new int[][][]
+        public static int[][][] bodyFrames = new int[][][]
         {
             new int[][] { new int[] { 0, 0, 34 }, new int[] { 0, 0, 22 }, new int[] { 0, 0, 10 } },
             new int[][] { new int[] { 0, 0, 33 }, new int[] { 0, 0, 21 }, new int[] { 0, 0, 10 } }
@@ -29,18 +30,18 @@ namespace player
         public int y;
         public int state;
         public int iddb;
-        public int s;
+        public int questId;
         public model.PlayerStats mInfo = new model.PlayerStats();
         public model.Quest mainNV;
         public Char actNPC;
-        public int aG2 = 40;
-        public int aH2 = 12;
-        public int aI2 = 20;
+        public int height = 40;
+        public int halfWidth = 12;
+        public int halfHeight = 20;
         public int aU2;
-        public int aM2;
+        public int frame;
         public int moveLR = 1;
-        public int bu2 = -1;
-        public QuestMarker bv2;
+        public int markerFrame = -1;
+        public QuestMarker questMarker;
 
         public static Char myChar()
         {
@@ -52,21 +53,21 @@ namespace player
         /// </summary>
         public virtual void update()
         {
-            aM2 = CCanvas.nRun / 10 % t2.Length;
+            frame = CCanvas.nRun / 10 % bodyFrames.Length;
         }
 
         public virtual void paint(mGraphics g)
         {
             g.setColor(0x3060C0);
-            g.fillRect(x - aH2, y - aG2, aH2 * 2, aG2);
+            g.fillRect(x - halfWidth, y - height, halfWidth * 2, height);
         }
 
         /// <summary>
         /// True when some of the character lies in the camera's view.
         /// </summary>
-        public bool m2()
+        public bool isInView()
         {
-            return x + aH2 >= GameScr.bV2 && x - aH2 <= GameScr.bV2 + CCanvas.d2 && y >= GameScr.cmy && y - aG2 <= GameScr.cmy + CCanvas.e2;
+            return x + halfWidth >= GameScr.cmx && x - halfWidth <= GameScr.cmx + CCanvas.width && y >= GameScr.cmy && y - height <= GameScr.cmy + CCanvas.height;
         }
     }
 }

@@ -1,10 +1,10 @@
 /*
- * A quest-marker animation, drawn over an NPC: its frames b2.
+ * A quest-marker animation, drawn over an NPC: its frames.
  */
 namespace player
 {
     public sealed class QuestMarker
     {
-        public QuestMarkerFrame[] b2;
+        public QuestMarkerFrame[] frames;
     }
 }

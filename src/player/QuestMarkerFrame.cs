@@ -1,12 +1,12 @@
 /*
- * One frame of a quest marker: a2 and b2 its offset from the NPC's feet, c2 its image id.
+ * One frame of a quest marker: dx and dy its offset from the NPC's feet, imageId its image id.
  */
 namespace player
 {
     public sealed class QuestMarkerFrame
     {
-        public int a2;
-        public int b2;
-        public int c2;
+        public int dx;
+        public int dy;
+        public int imageId;
     }
 }

@@ -20,7 +20,7 @@ namespace player
 		private int phamViY;
 		private int nAnhHuong;
 		public int mpUse;
-		public SkillPro[] propertis;
+		public SkillPro[] properties;
 		public bool isUse;
 
 		public bool dangHoi()
@@ -83,7 +83,7 @@ namespace player
 
 		public void paint(int x, int y, mGraphics g)
 		{
-			BigImage.draw(g, this.info.isBigImg, x, y, 0, Leo1.aq.g);
+			BigImage.draw(g, this.info.idBigImg, x, y, 0, Leo1.Anchor.CENTER);
 			long elapsed;
 			if ((elapsed = SupportClass.CurrentTimeMillis() - this.lastTimeUse) < (long) this.timeSpeed)
 			{

@@ -9,7 +9,7 @@ namespace player
 		public string name;
 		public int lvMax;
 		public int useType;
-		public int isBigImg;
+		public int idBigImg;
 		public string[] detail;
 		public Skill[] skillCaps;	
 	} // end of class .SkillInfo

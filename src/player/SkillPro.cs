@@ -1,5 +1,5 @@
 /*
- * Builds a skill property's display text by putting its value in place of # in Template.b, caching
+ * Builds a skill property's display text by putting its value in place of # in Template.text, caching
  * the result so later changes to value or Template are not shown.
  */
 namespace player
@@ -10,23 +10,23 @@ namespace player
 	public sealed class SkillPro
 	{
 		public int value;
-		public Leo1.q Template;
+		public Leo1.SkillOptionTemplate Template;
 		private string cachedText;
 
 		public string FormatText()
 		{
 			if (this.cachedText == null)
 			{
-				if (this.Template.a != 62 && this.Template.a != 64 && this.Template.a != 70)
+				if (this.Template.id != 62 && this.Template.id != 64 && this.Template.id != 70)
 				{
-					this.cachedText = NinjaUtil.a(this.Template.b, "#", Convert.ToString(this.value));
+					this.cachedText = NinjaUtil.replace(this.Template.text, "#", Convert.ToString(this.value));
 				}
 				else
 				{
-					// When Template.a is 62, 64 or 70, value is treated as milliseconds and shown
+					// When Template.id is 62, 64 or 70, value is treated as milliseconds and shown
 					// in seconds, e.g. 1500 becomes 1.5.
 					float seconds = (float)this.value / 1000f;
-					this.cachedText = NinjaUtil.a(this.Template.b, "#", Convert.ToString(seconds, System.Globalization.CultureInfo.InvariantCulture));
+					this.cachedText = NinjaUtil.replace(this.Template.text, "#", Convert.ToString(seconds, System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
 			return this.cachedText;

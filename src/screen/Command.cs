@@ -9,8 +9,8 @@ namespace screen
         public string caption;
         public int id;
         public object param;
-        public int f;
-        public int g;
+        public int x;
+        public int y;
         private IActionListener listener;
 
         public Command(string caption, IActionListener listener, int id, object param)
@@ -25,7 +25,7 @@ namespace screen
         {
         }
 
-        public void a()
+        public void perform()
         {
             (listener ?? main.CCanvas.gI()).perform(id, param);
         }

@@ -1,9 +1,10 @@
 /*
  * The game screen: the loaded map with its NPCs, the other characters, effects and the minimap.
- * The camera keeps the player in the middle of the view where the map allows; camX to width and
- * camY to height are the tiles in view (the ends excluded), bV2 and cmy the view's corner in world
- * pixels and bF2 half the view's width, which TileMap's shifting tiles turn around. q2 holds the
- * sprite sets, r2 the quest-marker animations by index, F() the NPC id of the current task.
+ * The camera keeps the player in the middle of the view where the map allows; camX to camXEnd and
+ * camY to camYEnd are the tiles in view (the ends excluded), cmx and cmy the view's corner in world
+ * pixels and halfWidth half the view's width, which TileMap's shifting tiles turn around. spriteSets
+ * holds the sprite sets, questMarkers the quest-marker animations by index, getTaskNpcId() the NPC
+ * id of the current task.
  */
 using javax.microedition.lcdui;
 using lib;
@@ -19,19 +20,19 @@ namespace screen
         private static GameScr me;
         public static int camX;
         public static int camY;
-        public static int width;
-        public static int height;
-        public static int bV2;
-        public static int bF2;
+        public static int camXEnd;
+        public static int camYEnd;
+        public static int cmx;
+        public static int halfWidth;
         public static int cmy;
-        public static Image by_Renamed_Field;
+        public static Image miniMapFrame;
         public static MyVT<GroupMem> groupMems = new MyVT<GroupMem>();
         public static MyVT<Char> npcVector = new MyVT<Char>();
         public static MyVT<Char> charVector = new MyVT<Char>();
-        public static MyVT<PickupEffect> fs2 = new MyVT<PickupEffect>();
-        public static MyVT<HomingShot> ac2 = new MyVT<HomingShot>();
-        public static OptionSlots[] q2;
-        public static QuestMarker[] r2;
+        public static MyVT<PickupEffect> pickupEffects = new MyVT<PickupEffect>();
+        public static MyVT<HomingShot> homingShots = new MyVT<HomingShot>();
+        public static OptionSlots[] spriteSets;
+        public static QuestMarker[] questMarkers;
         public static sbyte taskNpcId = -1;
 
         public static GameScr gI()
@@ -39,12 +40,12 @@ namespace screen
             if (me == null)
             {
                 me = new GameScr();
-                by_Renamed_Field = CCanvas.loadImage("/t/frame.png");
+                miniMapFrame = CCanvas.loadImage("/t/frame.png");
             }
             return me;
         }
 
-        public static sbyte F()
+        public static sbyte getTaskNpcId()
         {
             return taskNpcId;
         }
@@ -76,13 +77,13 @@ namespace screen
                 return;
             }
             Char c = Char.myChar();
-            bF2 = CCanvas.d2 / 2;
-            bV2 = Clamp(c.x - CCanvas.d2 / 2, TileMap.rWidth - CCanvas.d2);
-            cmy = Clamp(c.y - CCanvas.e2 / 2, TileMap.rHeight - CCanvas.e2);
-            camX = bV2 / TileMap.tileScale;
+            halfWidth = CCanvas.width / 2;
+            cmx = Clamp(c.x - CCanvas.width / 2, TileMap.rWidth - CCanvas.width);
+            cmy = Clamp(c.y - CCanvas.height / 2, TileMap.rHeight - CCanvas.height);
+            camX = cmx / TileMap.tileScale;
             camY = cmy / TileMap.tileScale;
-            width = System.Math.Min(TileMap.width, (bV2 + CCanvas.d2) / TileMap.tileScale + 1);
-            height = System.Math.Min(TileMap.height, (cmy + CCanvas.e2) / TileMap.tileScale + 1);
+            camXEnd = System.Math.Min(TileMap.width, (cmx + CCanvas.width) / TileMap.tileScale + 1);
+            camYEnd = System.Math.Min(TileMap.height, (cmy + CCanvas.height) / TileMap.tileScale + 1);
             TileMap.UpdateViewport();
             TileMap.SmoothScroll();
             TileMap.PlayAmbientMusic();
@@ -90,13 +91,13 @@ namespace screen
             {
                 npcVector.elementAt(i).update();
             }
-            for (int i = 0; i < fs2.size(); i++)
+            for (int i = 0; i < pickupEffects.size(); i++)
             {
-                fs2.elementAt(i).Update();
+                pickupEffects.elementAt(i).Update();
             }
-            for (int i = 0; i < ac2.size(); i++)
+            for (int i = 0; i < homingShots.size(); i++)
             {
-                ac2.elementAt(i).Update();
+                homingShots.elementAt(i).Update();
             }
         }
 
@@ -106,19 +107,19 @@ namespace screen
             {
                 return;
             }
-            g.translate(-bV2, -cmy);
+            g.translate(-cmx, -cmy);
             TileMap.paint(g);
             for (int i = 0; i < npcVector.size(); i++)
             {
                 npcVector.elementAt(i).paint(g);
             }
-            for (int i = 0; i < fs2.size(); i++)
+            for (int i = 0; i < pickupEffects.size(); i++)
             {
-                fs2.elementAt(i).Paint(g);
+                pickupEffects.elementAt(i).Paint(g);
             }
             TileMap.PaintOverlay(g);
             CRes.resetTranslate(g);
-            TileMap.SetMiniMapLayout(CCanvas.d2 - 86, 4, 80, 50);
+            TileMap.SetMiniMapLayout(CCanvas.width - 86, 4, 80, 50);
             TileMap.paintMiniMap(g);
         }
 
@@ -127,12 +128,12 @@ namespace screen
         /// </summary>
         public void pointerPressed(int x, int y)
         {
-            x += bV2;
+            x += cmx;
             y += cmy;
             for (int i = 0; i < npcVector.size(); i++)
             {
                 Char npc = npcVector.elementAt(i);
-                if (x >= npc.x - npc.aH2 && x <= npc.x + npc.aH2 && y >= npc.y - npc.aG2 && y <= npc.y)
+                if (x >= npc.x - npc.halfWidth && x <= npc.x + npc.halfWidth && y >= npc.y - npc.height && y <= npc.y)
                 {
                     Char.myChar().actNPC = npc;
                 }

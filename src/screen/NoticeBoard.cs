@@ -18,32 +18,32 @@ namespace screen
 		public static void Paint(mGraphics g)
 		{
 			int num = NoticeBoard.left;
-			int num2 = CCanvas.e2 - 23;
-			int w = CCanvas.d2;
-			if (CCanvas.W2)
+			int num2 = CCanvas.height - 23;
+			int w = CCanvas.width;
+			if (CCanvas.isTouch)
 			{
-				if (CCanvas.d2 >= 450)
+				if (CCanvas.width >= 450)
 				{
 					num = 130;
-					w = CCanvas.d2 - 260;
+					w = CCanvas.width - 260;
 				}
 				else
 				{
 					num = 80;
-					w = CCanvas.d2 - 2 * 80 - 10;
+					w = CCanvas.width - 2 * 80 - 10;
 				}
-				num2 = CCanvas.e2 - 60;
+				num2 = CCanvas.height - 60;
 				// Update's slide-in target follows this inset.
 				NoticeBoard.left = num + 2;
 			}
-			// Nothing is drawn while no entry is current, or while CCanvas.J and its centre command
+			// Nothing is drawn while no entry is current, or while CCanvas.currentDialog and its centre command
 			// are both set.
-			if (NoticeBoard.current != null && (CCanvas.J == null || CCanvas.J.CenterCommand == null))
+			if (NoticeBoard.current != null && (CCanvas.currentDialog == null || CCanvas.currentDialog.CenterCommand == null))
 			{
-				g.setClip(0, 0, CCanvas.d2, CCanvas.e2);
-				if (CCanvas.W2)
+				g.setClip(0, 0, CCanvas.width, CCanvas.height);
+				if (CCanvas.isTouch)
 				{
-					FrameDrawer.a(num, num2 - 4, w + 10, NoticeBoard.barHeight + 8, g);
+					FrameDrawer.paintFrame(num, num2 - 4, w + 10, NoticeBoard.barHeight + 8, g);
 				}
 				else
 				{
@@ -52,7 +52,7 @@ namespace screen
 				}
 				// Clipping to the bar cuts off the text outside it as textX moves in and out.
 				g.setClip(num, num2, w, NoticeBoard.barHeight);
-				NoticeBoard.current.b.drawString(g, NoticeBoard.current.a, NoticeBoard.textX, num2 + 3, 0);
+				NoticeBoard.current.font.drawString(g, NoticeBoard.current.text, NoticeBoard.textX, num2 + 3, 0);
 			}
 		}
 		public static void Update()
@@ -74,7 +74,7 @@ namespace screen
 			else if (NoticeBoard.state == 2)
 			{
 				// Hold lasts until tick exceeds current.c.
-				if (++NoticeBoard.tick > NoticeBoard.current.c)
+				if (++NoticeBoard.tick > NoticeBoard.current.holdTicks)
 				{
 					NoticeBoard.state = 3;
 					NoticeBoard.tick = 0;
@@ -83,9 +83,9 @@ namespace screen
 			}
 			else if (NoticeBoard.state == 3)
 			{
-				// Scrolls 6 per tick while the text's right end is left of left + CCanvas.d2 - 20,
+				// Scrolls 6 per tick while the text's right end is left of left + CCanvas.width - 20,
 				// otherwise 2.
-				if (NoticeBoard.textX + NoticeBoard.textWidth < NoticeBoard.left + CCanvas.d2 - 20)
+				if (NoticeBoard.textX + NoticeBoard.textWidth < NoticeBoard.left + CCanvas.width - 20)
 				{
 					NoticeBoard.textX -= 6;
 				}
@@ -117,15 +117,15 @@ namespace screen
 					NoticeBoard.queue.removeElementAt(0);
 					// An entry equal to the current text is discarded and state stays 5, so the
 					// next Update tries the following one.
-					if (NoticeBoard.current != null && entry.a.Equals(NoticeBoard.current.a))
+					if (NoticeBoard.current != null && entry.text.Equals(NoticeBoard.current.text))
 					{
 						return;
 					}
 					NoticeBoard.current = entry;
-					NoticeBoard.textWidth = entry.b.getWidth(NoticeBoard.current.a);
+					NoticeBoard.textWidth = entry.font.getWidth(NoticeBoard.current.text);
 					NoticeBoard.tick = 0;
 					NoticeBoard.state = 0;
-					NoticeBoard.textX = CCanvas.d2;
+					NoticeBoard.textX = CCanvas.width;
 					return;
 				}
 				else
@@ -139,7 +139,7 @@ namespace screen
 		{
 			if (!NoticeBoard.TryMerge(text))
 			{
-				if (CCanvas.d2 == 128)
+				if (CCanvas.width == 128)
 				{
 					NoticeBoard.left = 1;
 				}
@@ -153,11 +153,11 @@ namespace screen
 		}
 		private static bool TryMerge(string text)
 		{
-			if (NoticeBoard.current != null && NoticeBoard.current.a != null && text.Equals(NoticeBoard.current.a))
+			if (NoticeBoard.current != null && NoticeBoard.current.text != null && text.Equals(NoticeBoard.current.text))
 			{
 				return true;
 			}
-			if (NoticeBoard.queue.size() > 0 && text.Equals(NoticeBoard.queue.lastElement().a))
+			if (NoticeBoard.queue.size() > 0 && text.Equals(NoticeBoard.queue.lastElement().text))
 			{
 				return true;
 			}
@@ -167,23 +167,23 @@ namespace screen
 			}
 			// The current entry only takes appends while it is sliding in or holding. It then
 			// stands at the hold position and its hold restarts from tick 0.
-			if (NoticeBoard.current != null && NoticeBoard.current.a != null && NoticeBoard.state < 3 && NoticeBoard.current.a.Length >= 8)
+			if (NoticeBoard.current != null && NoticeBoard.current.text != null && NoticeBoard.state < 3 && NoticeBoard.current.text.Length >= 8)
 			{
 				string prefix = text.Substring(0, 8);
-				string currentPrefix = NoticeBoard.current.a.Substring(0, 8);
+				string currentPrefix = NoticeBoard.current.text.Substring(0, 8);
 				if (prefix.Equals(currentPrefix))
 				{
 					// Scans from index 7 while characters match and are not digits, then appends
 					// the rest of text. For example, current "Picked up 5 gold" and text "Picked
 					// up 3 wood" stop at '3', giving "Picked up 5 gold, 3 wood".
 					int num = 7;
-					while (num < text.Length && num < NoticeBoard.current.a.Length && ((text[num] < '0' || text[num] > '9') && text[num] == NoticeBoard.current.a[num]))
+					while (num < text.Length && num < NoticeBoard.current.text.Length && ((text[num] < '0' || text[num] > '9') && text[num] == NoticeBoard.current.text[num]))
 					{
 						num++;
 					}
 					currentPrefix = text.Substring(num, text.Length - num);
-					NoticeBoard.current.a = NoticeBoard.current.a + ", " + currentPrefix;
-					NoticeBoard.textWidth = NoticeBoard.current.b.getWidth(NoticeBoard.current.a);
+					NoticeBoard.current.text = NoticeBoard.current.text + ", " + currentPrefix;
+					NoticeBoard.textWidth = NoticeBoard.current.font.getWidth(NoticeBoard.current.text);
 					NoticeBoard.textX = NoticeBoard.left + 2;
 					NoticeBoard.state = 2;
 					NoticeBoard.tick = 0;
@@ -195,7 +195,7 @@ namespace screen
 				string last;
 				// The last queued entry has not been shown, so joining text to it changes no
 				// timing.
-				if ((last = NoticeBoard.queue.lastElement().a).Length >= 8)
+				if ((last = NoticeBoard.queue.lastElement().text).Length >= 8)
 				{
 					string prefix2 = text.Substring(0, 8);
 					string lastPrefix = last.Substring(0, 8);
@@ -207,7 +207,7 @@ namespace screen
 							num2++;
 						}
 						text = text.Substring(num2, text.Length - num2);
-						NoticeBoard.queue.lastElement().a = new StringBuilder(Convert.ToString(last)).Append(", ").Append(text).ToString();
+						NoticeBoard.queue.lastElement().text = new StringBuilder(Convert.ToString(last)).Append(", ").Append(text).ToString();
 						return true;
 					}
 				}
@@ -218,7 +218,7 @@ namespace screen
 		{
 			if (!NoticeBoard.TryMerge(text))
 			{
-				if (CCanvas.d2 == 128)
+				if (CCanvas.width == 128)
 				{
 					NoticeBoard.left = 1;
 				}

@@ -7,9 +7,9 @@ namespace screen
 {
     public sealed class NoticeEntry
     {
-        public string a;
-        public mFont b;
-        public int c;
+        public string text;
+        public mFont font;
+        public int holdTicks;
 
         public NoticeEntry(string text) : this(text, mFont.Tahoma7Regular, 50)
         {
@@ -17,9 +17,9 @@ namespace screen
 
         public NoticeEntry(string text, mFont font, int ticks)
         {
-            this.a = text;
-            this.b = font;
-            this.c = ticks;
+            this.text = text;
+            this.font = font;
+            this.holdTicks = ticks;
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * A one-line text field. keyPressed takes TCanvas key codes: 19 (Back) deletes the last character
- * and printable codes are added, digits only when IputType is the J2ME NUMERIC constraint (2);
+ * and printable codes are added, digits only when InputType is the J2ME NUMERIC constraint (2);
  * with the PASSWORD flag (0x10000) paint shows stars. cmdClear empties the text. paint leaves the
  * clip cut to the field.
  */
@@ -18,13 +18,13 @@ namespace screen
         public bool isFocus;
         public string title = "";
         public string Text = "";
-        public int IputType;
+        public int InputType;
         public Command cmdClear;
         private int caret;
 
         public TField()
         {
-            cmdClear = new Command(CString.E, this, 0, null);
+            cmdClear = new Command(CString.clear, this, 0, null);
         }
 
         public void perform(int id, object param)
@@ -41,7 +41,7 @@ namespace screen
                     Text = Text.Substring(0, Text.Length - 1);
                 }
             }
-            else if (keyCode >= 32 && ((IputType & 0xFFFF) != 2 || keyCode >= '0' && keyCode <= '9'))
+            else if (keyCode >= 32 && ((InputType & 0xFFFF) != 2 || keyCode >= '0' && keyCode <= '9'))
             {
                 Text += (char)keyCode;
             }
@@ -58,7 +58,7 @@ namespace screen
             g.fillRect(x, y, width, height);
             g.setColor(0);
             g.drawRect(x, y, width, height);
-            string shown = ((IputType & 0x10000) != 0 ? new string('*', Text.Length) : Text) + (isFocus && caret / 5 % 2 == 0 ? "|" : "");
+            string shown = ((InputType & 0x10000) != 0 ? new string('*', Text.Length) : Text) + (isFocus && caret / 5 % 2 == 0 ? "|" : "");
             g.setClip(x + 2, y, width - 4, height);
             // A text wider than the field shows its end.
             int over = mFont.Tahoma7Regular.getWidth(shown) - (width - 6);

@@ -108,35 +108,35 @@ namespace Client.Tests
         public void NpcMarkersFollowTheClassQuestsAndTheTaskNpc()
         {
             LoadMap();
-            GameScr.r2 = new QuestMarker[63];
-            GameScr.r2[57] = new QuestMarker();
-            GameScr.r2[62] = new QuestMarker();
+            GameScr.questMarkers = new QuestMarker[63];
+            GameScr.questMarkers[57] = new QuestMarker();
+            GameScr.questMarkers[62] = new QuestMarker();
             Char me = Char.myChar();
             me.mInfo.clazzId = 1;
             Char elder = GameScr.npcVector.elementAt(0), master = GameScr.npcVector.elementAt(1);
 
             Quest(9, 0, 9);
             master.update();
-            Assert.Null(master.bv2);
+            Assert.Null(master.questMarker);
             Quest(10, 1, -1);
             master.update();
             elder.update();
-            Assert.Same(GameScr.r2[62], master.bv2);
-            Assert.Null(elder.bv2);
+            Assert.Same(GameScr.questMarkers[62], master.questMarker);
+            Assert.Null(elder.questMarker);
             me.mainNV = null;
             NPC.ResetAll();
             master.update();
-            Assert.Same(GameScr.r2[57], master.bv2);
+            Assert.Same(GameScr.questMarkers[57], master.questMarker);
 
             Quest(3, 0, 5);
             elder.update();
             master.update();
-            Assert.Same(GameScr.r2[57], elder.bv2);
-            Assert.Null(master.bv2);
+            Assert.Same(GameScr.questMarkers[57], elder.questMarker);
+            Assert.Null(master.questMarker);
             Quest(3, 1, 5);
             elder.update();
-            Assert.Same(GameScr.r2[62], elder.bv2);
-            Assert.Equal(0, elder.bu2);
+            Assert.Same(GameScr.questMarkers[62], elder.questMarker);
+            Assert.Equal(0, elder.markerFrame);
         }
 
         [Fact]
@@ -167,7 +167,7 @@ namespace Client.Tests
             LoadMap();
             GameScr.gI().update();
             Char master = GameScr.npcVector.elementAt(1);
-            GameScr.gI().pointerPressed(master.x - GameScr.bV2, master.y - 5 - GameScr.cmy);
+            GameScr.gI().pointerPressed(master.x - GameScr.cmx, master.y - 5 - GameScr.cmy);
             Assert.Same(master, Char.myChar().actNPC);
         }
 
@@ -175,8 +175,8 @@ namespace Client.Tests
         {
             foreach (int code in codes)
             {
-                CCanvas.J.HandleKey(code);
-                CCanvas.J.Update();
+                CCanvas.currentDialog.HandleKey(code);
+                CCanvas.currentDialog.Update();
             }
         }
 
@@ -191,7 +191,7 @@ namespace Client.Tests
                 w.writeInt(0);
             });
             Keys('h', 'x', 19, 'i', -5);
-            Assert.Null(CCanvas.J);
+            Assert.Null(CCanvas.currentDialog);
             Assert.Equal(7, server.readByte());
             server.readInt();
             Assert.Equal("hi", server.readUTF());
@@ -205,7 +205,7 @@ namespace Client.Tests
                 w.writeInt(0);
             });
             Keys('a', -2, 'b', 'c', -7, 'd', -1, 'e', -5);
-            Assert.Null(CCanvas.J);
+            Assert.Null(CCanvas.currentDialog);
             Assert.Equal(8, server.readByte());
             server.readInt();
             Assert.Equal("ae", server.readUTF());
@@ -217,7 +217,7 @@ namespace Client.Tests
                 w.writeInt(0);
             });
             Keys(-6);
-            Assert.Null(CCanvas.J);
+            Assert.Null(CCanvas.currentDialog);
         }
     }
 }

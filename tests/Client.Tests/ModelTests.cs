@@ -19,9 +19,9 @@ namespace Client.Tests
             return new Item { info = new ItemInfo(1, (sbyte)category, 0, "i", "", (sbyte)lvRequire, 0, 0, false), kind = kind };
         }
 
-        private static bd2 Option(int index, int value, int type = 0)
+        private static ItemOptionValue Option(int index, int value, int type = 0)
         {
-            return new bd2 { a2 = value, c2 = new ItemOptionTemplate { index = index, c = type } };
+            return new ItemOptionValue { value = value, template = new ItemOptionTemplate { index = index, type = type } };
         }
 
         [Fact]
@@ -29,7 +29,7 @@ namespace Client.Tests
         {
             Item item = NewItem(0);
             item.level = 2;
-            item.options = new MyVT<bd2>();
+            item.options = new MyVT<ItemOptionValue>();
             int[] index = { 6, 8, 10, 21, 16, 0 };
             foreach (int i in index)
             {
@@ -38,11 +38,11 @@ namespace Client.Tests
             Item up = item.WithLevel(5);
             Item down = up.WithLevel(3);
             Item same = item.WithLevel(2);
-            Assert.Equal(new[] { 1045, 1030, 1015, 1450, 1009, 1000 }, up.options.ConvertAll(o => o.a2));
-            Assert.Equal(new[] { 1015, 1010, 1005, 1150, 1003, 1000 }, down.options.ConvertAll(o => o.a2));
+            Assert.Equal(new[] { 1045, 1030, 1015, 1450, 1009, 1000 }, up.options.ConvertAll(o => o.value));
+            Assert.Equal(new[] { 1015, 1010, 1005, 1150, 1003, 1000 }, down.options.ConvertAll(o => o.value));
             Assert.Equal(new[] { 5, 3, 2 }, new[] { up.level, down.level, same.level });
             Assert.True(up.mLock && down.mLock && same.mLock);
-            Assert.All(item.options, o => Assert.Equal(1000, o.a2));
+            Assert.All(item.options, o => Assert.Equal(1000, o.value));
             Assert.False(item.mLock);
         }
 
@@ -97,7 +97,7 @@ namespace Client.Tests
             Assert.True(NewItem(0, 0, 34).IsPotionType() && NewItem(0, 0, 34).IsStoneType() && NewItem(0, 0, 39).IsMaterialType() && NewItem(0, 0, 9).IsCostumeType());
             Item item = NewItem(0);
             Assert.False(item.isHaveOption(6) || item.isHaveOptionType(1));
-            item.options = new MyVT<bd2> { null, Option(6, 0, 1) };
+            item.options = new MyVT<ItemOptionValue> { null, Option(6, 0, 1) };
             Assert.True(item.isHaveOption(6) && item.isHaveOptionType(1));
             Assert.False(item.isHaveOption(1) || item.isHaveOptionType(6));
         }
@@ -166,9 +166,9 @@ namespace Client.Tests
                 CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 foreach (int id in new[] { 62, 64, 70 })
                 {
-                    Assert.Equal("Wait 1.5 s", new SkillPro { value = 1500, Template = new Leo1.q { a = id, b = "Wait # s" } }.FormatText());
+                    Assert.Equal("Wait 1.5 s", new SkillPro { value = 1500, Template = new Leo1.SkillOptionTemplate { id = id, text = "Wait # s" } }.FormatText());
                 }
-                SkillPro other = new SkillPro { value = 1500, Template = new Leo1.q { a = 63, b = "#/#" } };
+                SkillPro other = new SkillPro { value = 1500, Template = new Leo1.SkillOptionTemplate { id = 63, text = "#/#" } };
                 Assert.Equal("1500/1500", other.FormatText());
                 other.value = 7;
                 Assert.Equal("1500/1500", other.FormatText());
@@ -186,22 +186,22 @@ namespace Client.Tests
             Char other = new Char { x = -300, y = -300 };
             HomingShot shot = new HomingShot();
             GameScr.charVector.InsertRange(0, new[] { target, other });
-            GameScr.ac2.addElement(shot);
+            GameScr.homingShots.addElement(shot);
             try
             {
                 shot.Update();
-                Assert.Contains(shot, GameScr.ac2);
-                for (int i = 0; i < 30 && GameScr.ac2.Contains(shot); i++)
+                Assert.Contains(shot, GameScr.homingShots);
+                for (int i = 0; i < 30 && GameScr.homingShots.Contains(shot); i++)
                 {
                     shot.Update();
                 }
-                Assert.DoesNotContain(shot, GameScr.ac2);
+                Assert.DoesNotContain(shot, GameScr.homingShots);
             }
             finally
             {
                 GameScr.charVector.Remove(target);
                 GameScr.charVector.Remove(other);
-                GameScr.ac2.Remove(shot);
+                GameScr.homingShots.Remove(shot);
             }
         }
 
@@ -210,13 +210,13 @@ namespace Client.Tests
         {
             PickupEffect fx = new PickupEffect(100, 100, new Char { x = 180, y = 130 });
             PickupEffect orphan = new PickupEffect(0, 0, null);
-            GameScr.fs2.AddRange(new[] { fx, orphan });
+            GameScr.pickupEffects.AddRange(new[] { fx, orphan });
             try
             {
                 orphan.Update();
-                Assert.DoesNotContain(orphan, GameScr.fs2);
+                Assert.DoesNotContain(orphan, GameScr.pickupEffects);
                 int ticks = 0;
-                while (ticks < 150 && GameScr.fs2.Contains(fx))
+                while (ticks < 150 && GameScr.pickupEffects.Contains(fx))
                 {
                     fx.Update();
                     ticks++;
@@ -226,8 +226,8 @@ namespace Client.Tests
             }
             finally
             {
-                GameScr.fs2.Remove(fx);
-                GameScr.fs2.Remove(orphan);
+                GameScr.pickupEffects.Remove(fx);
+                GameScr.pickupEffects.Remove(orphan);
             }
         }
 

@@ -17,12 +17,12 @@ namespace Client.Tests
         private static string Shown()
         {
             NoticeEntry e = (NoticeEntry)Field("current");
-            return e == null ? null : e.a;
+            return e == null ? null : e.text;
         }
 
         private static List<string> Queued()
         {
-            return ((MyVT<NoticeEntry>)Field("queue")).ConvertAll(e => e.a);
+            return ((MyVT<NoticeEntry>)Field("queue")).ConvertAll(e => e.text);
         }
 
         /// <summary>

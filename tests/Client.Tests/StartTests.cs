@@ -24,9 +24,9 @@ namespace Client.Tests
         {
             Assert.Equal(2, Rms.loadRMSInt("bounds"));
             Assert.Equal(2, mGraphics.zoomLevel);
-            Assert.Equal(320, CCanvas.d2);
-            Assert.Equal(240, CCanvas.e2);
-            Assert.True(CCanvas.W2);
+            Assert.Equal(320, CCanvas.width);
+            Assert.Equal(240, CCanvas.height);
+            Assert.True(CCanvas.isTouch);
         }
 
         [Fact]

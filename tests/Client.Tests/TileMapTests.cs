@@ -98,11 +98,11 @@ namespace Client.Tests
             try
             {
                 TileMap.BuildTileFlags(1);
-                Assert.False(CCanvas.l_Renamed_Field);
+                Assert.False(CCanvas.isRunning);
             }
             finally
             {
-                CCanvas.l_Renamed_Field = true;
+                CCanvas.isRunning = true;
             }
         }
 

@@ -3,12 +3,12 @@
  */
 namespace effect
 {
-    public class di
+    public class WeatherEffect
     {
         public int type;
         public int amount;
 
-        public di(int type, int amount)
+        public WeatherEffect(int type, int amount)
         {
             this.type = type;
             this.amount = amount;

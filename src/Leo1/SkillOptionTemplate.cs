@@ -3,9 +3,9 @@
  */
 namespace Leo1
 {
-    public class q
+    public class SkillOptionTemplate
     {
-        public int a;
-        public string b;
+        public int id;
+        public string text;
     }
 }

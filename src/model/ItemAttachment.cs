@@ -3,7 +3,7 @@
  */
 namespace model
 {
-    public sealed class ar2
+    public sealed class ItemAttachment
     {
     }
 }
