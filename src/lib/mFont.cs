@@ -97,13 +97,13 @@ namespace lib
 	    /// </summary>
 	    public MyVT<string> WrapLines(string text, int maxWidth)
 	    {
-	        MyVT<string> v1 = new MyVT<string>();
+	        MyVT<string> lines = new MyVT<string>();
 	        string s = "";
 	        for (int i = 0; i < text.Length; i++)
 	        {
 	            if (text[i] == '\n')
 	            {
-	                v1.addElement(s);
+	                lines.addElement(s);
 	                s = "";
 	            }
 	            else
@@ -124,7 +124,7 @@ namespace lib
 	                            i--;
 	                        }
 	                    }
-	                    v1.addElement(s.Substring(0, j));
+	                    lines.addElement(s.Substring(0, j));
 	                    // Rewinds i so that, after the loop's i++, reading resumes right after the
 	                    // space. For example, "ab cd" overflowing at 'd' (i = 4, s of length 5,
 	                    // space at j = 2) adds "ab", sets i to 2, and continues from 'c' at index
@@ -137,23 +137,23 @@ namespace lib
 	                // line after it.
 	                if ((i == text.Length - 1) && (!s.Trim().Equals("")))
 	                {
-	                    v1.addElement(s);
+	                    lines.addElement(s);
 	                }
 	            }
 	        }
-            return v1;
+            return lines;
 	    }
 
 	    public string[] WrapLinesToArray(string text, int maxWidth)
 	    {
 	        // Returns the same lines as WrapLines, in the same order, as an array.
-	        MyVT<string> v1 = WrapLines(text, maxWidth);
-	        string[] arrayOfString = new string[v1.size()];
-	        for (int i = 0; i < v1.size(); i++)
+	        MyVT<string> lines = WrapLines(text, maxWidth);
+	        string[] array = new string[lines.size()];
+	        for (int i = 0; i < lines.size(); i++)
 	        {
-                arrayOfString[i] = ((string)v1.elementAt(i));
+                array[i] = ((string)lines.elementAt(i));
 	        }
-	        return arrayOfString;
+	        return array;
 	    }
     }
 }

@@ -205,40 +205,40 @@ namespace main
             for (int i = 0; i < keys.Length; i++)
             {
                 Microsoft.Xna.Framework.Input.Keys key = keys[i];
-                int kq = 0;
+                int code = 0;
                 if (key == Microsoft.Xna.Framework.Input.Keys.Back)
                 {
                     // Special keys get fixed codes: Back 19, Enter -5, Up -1, Down -2, Left -3,
                     // Right -4, F1 -6, F2 -7; these skip the lowercasing below.
-                    kq = 19;
+                    code = 19;
                 }
                 else if (key == Microsoft.Xna.Framework.Input.Keys.Enter)
                 {
-                    kq = -5;
+                    code = -5;
                 }
                 else if (key == Microsoft.Xna.Framework.Input.Keys.Up)
                 {
-                    kq = -1;
+                    code = -1;
                 }
                 else if (key == Microsoft.Xna.Framework.Input.Keys.Down)
                 {
-                    kq = -2;
+                    code = -2;
                 }
                 else if (key == Microsoft.Xna.Framework.Input.Keys.Left)
                 {
-                    kq = -3;
+                    code = -3;
                 }
                 else if (key == Microsoft.Xna.Framework.Input.Keys.Right)
                 {
-                    kq = -4;
+                    code = -4;
                 }
                 else if (key == Microsoft.Xna.Framework.Input.Keys.F1)
                 {
-                    kq = -6;
+                    code = -6;
                 }
                 else if (key == Microsoft.Xna.Framework.Input.Keys.F2)
                 {
-                    kq = -7;
+                    code = -7;
                 }
                 else
                 {
@@ -247,96 +247,96 @@ namespace main
                         // Keys.A..Z are named by one capital letter, so the first character of the
                         // name is the character code; for example, Keys.Q gives 'Q' (81), which
                         // becomes 'q' (113) below when no Shift is held.
-                        kq = key.ToString()[0];
+                        code = key.ToString()[0];
                     }
                     else if (key >= Microsoft.Xna.Framework.Input.Keys.NumPad0 && key <= Microsoft.Xna.Framework.Input.Keys.NumPad9)
                     {
                         // NumPad0..NumPad9 have values 96..105, so subtracting 96 gives the digit
                         // and its text gives the character; for example, NumPad7 gives 7 and then
                         // '7'.
-                        kq = ((int)key - 96).ToString()[0];
+                        code = ((int)key - 96).ToString()[0];
                     }
                     else if (key >= Microsoft.Xna.Framework.Input.Keys.D0 && key <= Microsoft.Xna.Framework.Input.Keys.D9)
                     {
                         // D0..D9 have values 48..57, so the same steps give '0'..'9'; with Shift,
                         // the switch swaps in the symbol above each digit on a US layout, so D2
                         // gives '@'.
-                        kq = ((int)key - 48).ToString()[0];
+                        code = ((int)key - 48).ToString()[0];
                         if (upper)
                         {
-                            switch (kq)
+                            switch (code)
                             {
                                 case '1':
-                                    kq = '!';
+                                    code = '!';
                                     break;
                                 case '2':
-                                    kq = '@';
+                                    code = '@';
                                     break;
                                 case '3':
-                                    kq = '#';
+                                    code = '#';
                                     break;
                                 case '4':
-                                    kq = '$';
+                                    code = '$';
                                     break;
                                 case '5':
-                                    kq = '%';
+                                    code = '%';
                                     break;
                                 case '6':
-                                    kq = '^';
+                                    code = '^';
                                     break;
                                 case '7':
-                                    kq = '&';
+                                    code = '&';
                                     break;
                                 case '8':
-                                    kq = '*';
+                                    code = '*';
                                     break;
                                 case '9':
-                                    kq = '(';
+                                    code = '(';
                                     break;
                                 case '0':
-                                    kq = ')';
+                                    code = ')';
                                     break;
                             }
                         }
                     }
                     else if (key == Microsoft.Xna.Framework.Input.Keys.OemComma)
                     {
-                        kq = ',';
+                        code = ',';
                     }
                     else if (key == Microsoft.Xna.Framework.Input.Keys.OemPeriod)
                     {
-                        kq = '.';
+                        code = '.';
                     }
                     else if (key == Microsoft.Xna.Framework.Input.Keys.OemTilde)
                     {
-                        kq = '\'';
+                        code = '\'';
                     }
                     else if (key == Microsoft.Xna.Framework.Input.Keys.Space)
                     {
-                        // kq is still 0 here, so += gives the same code as assigning.
-                        kq += ' ';
+                        // code is still 0 here, so += gives the same code as assigning.
+                        code += ' ';
                     }
                     else if (key == Microsoft.Xna.Framework.Input.Keys.OemMinus)
                     {
-                        kq += '-';
+                        code += '-';
                     }
                     else if (key == Microsoft.Xna.Framework.Input.Keys.OemPlus)
                     {
-                        kq += '+';
+                        code += '+';
                     }
                     else if (key == Microsoft.Xna.Framework.Input.Keys.OemQuestion && upper)
                     {
-                        kq += '?';
+                        code += '?';
                     }
 
                     // Applies to every key in this branch, but only letters change; digits and
                     // punctuation come out of ToLower unchanged.
                     if (!upper)
                     {
-                        kq = char.ToLower((char)kq);
+                        code = char.ToLower((char)code);
                     }
                 }
-                keysCode[i] = kq;
+                keysCode[i] = code;
             }
             return keysCode;
         }

@@ -122,12 +122,12 @@ namespace map
 		/// Stores the minimap's screen position and size; UpdateViewport and paintMiniMap both read
 		/// them, so this should run before either.
 		/// </summary>
-		public static void SetMiniMapLayout(int var0, int var1, int var2, int var3)
+		public static void SetMiniMapLayout(int x, int y, int w, int h)
 		{
-			TileMap.miniMapWidth = var2;
-			TileMap.miniMapHeight = var3;
-			TileMap.miniMapX = var0;
-			TileMap.miniMapY = var1;
+			TileMap.miniMapWidth = w;
+			TileMap.miniMapHeight = h;
+			TileMap.miniMapX = x;
+			TileMap.miniMapY = y;
 		}
 		/// <summary>
 		/// Centres the minimap window on the player and clamps it to the map. The player's world
@@ -211,12 +211,12 @@ namespace map
 			GC.Collect();
 		}
 		/// <summary>
-		/// Fills TileFlags from data using the id table for tile style var0, then clears the
+		/// Fills TileFlags from data using the id table for that tile style, then clears the
 		/// minimap image so paintMiniMap rebuilds it. Requires loadMap to have allocated data and
 		/// TileFlags for the same width and height. Any exception inside, including an index past
 		/// the grid, logs an error and exits the game.
 		/// </summary>
-		public static void BuildTileFlags(int var0)
+		public static void BuildTileFlags(int style)
 		{
 			// Example: a 100 by 30 tile grid gives rWidth 2400 and rHeight 720 world pixels.
 			TileMap.rHeight = TileMap.height * TileMap.tileScale;
@@ -231,7 +231,7 @@ namespace map
 					{
 						TileMap.TileFlags[i] |= 2;
 					}
-					if (var0 == 4)
+					if (style == 4)
 					{
 						if (TileMap.data[i] == 1 || TileMap.data[i] == 2 || TileMap.data[i] == 3 || TileMap.data[i] == 4 || TileMap.data[i] == 5 || TileMap.data[i] == 6 || TileMap.data[i] == 9 || TileMap.data[i] == 10 || TileMap.data[i] == 79 || TileMap.data[i] == 80 || TileMap.data[i] == 13 || TileMap.data[i] == 14 || TileMap.data[i] == 43 || TileMap.data[i] == 44 || TileMap.data[i] == 45 || TileMap.data[i] == 50)
 						{
@@ -258,7 +258,7 @@ namespace map
 							}
 						}
 					}
-					if (var0 == 1)
+					if (style == 1)
 					{
 						if (TileMap.data[i] == 22)
 						{
@@ -318,7 +318,7 @@ namespace map
 							TileMap.TileFlags[i] |= 256;
 						}
 					}
-					if (var0 == 2)
+					if (style == 2)
 					{
 						if (TileMap.data[i] == 22 || TileMap.data[i] == 103 || TileMap.data[i] == 111)
 						{
@@ -385,7 +385,7 @@ namespace map
 							TileMap.TileFlags[i] |= 8192;
 						}
 					}
-					if (var0 == 3)
+					if (style == 3)
 					{
 						if (TileMap.data[i] == 12 || TileMap.data[i] == 51 || TileMap.data[i] == 88 || TileMap.data[i] == 116 || TileMap.data[i] == 128)
 						{
@@ -550,9 +550,9 @@ namespace map
 						}
 						// Example: index 45 with nGrid 40 gives source x = 1 * 24 = 24 and y = 5 *
 						// 24 = 120.
-						int rowf = index / TileMap.nGrid;
-						int colf = index % TileMap.nGrid;
-						g.drawRegion(TileMap.tileSheet, rowf * TileMap.tileScale, colf * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+						int sheetCol = index / TileMap.nGrid;
+						int sheetRow = index % TileMap.nGrid;
+						g.drawRegion(TileMap.tileSheet, sheetCol * TileMap.tileScale, sheetRow * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 					}
 					else
 					{
@@ -639,9 +639,9 @@ namespace map
 										{
 											index = 110;
 										}
-										int rowf = index / TileMap.nGrid;
-										int colf = index % TileMap.nGrid;
-										g.drawRegion(TileMap.tileSheet, rowf * 24, colf * 24, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+										int sheetCol = index / TileMap.nGrid;
+										int sheetRow = index % TileMap.nGrid;
+										g.drawRegion(TileMap.tileSheet, sheetCol * 24, sheetRow * 24, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 										continue;
 									}
 								}
@@ -682,9 +682,9 @@ namespace map
 												index = 44;
 											}
 											index--;
-											int rowf = index / TileMap.nGrid;
-											int colf = index % TileMap.nGrid;
-											g.drawRegion(TileMap.tileSheet, rowf * 24, colf * 24, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+											int sheetCol = index / TileMap.nGrid;
+											int sheetRow = index % TileMap.nGrid;
+											g.drawRegion(TileMap.tileSheet, sheetCol * 24, sheetRow * 24, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 											continue;
 										}
 									}
@@ -699,9 +699,9 @@ namespace map
 						{
 							TileMap.waveOffset = i * TileMap.tileScale - screen.GameScr.cmx - screen.GameScr.halfWidth;
 							TileMap.waveX = (TileMap.tileScale - 2) * TileMap.waveOffset / TileMap.tileScale + screen.GameScr.halfWidth;
-							int rowf = index / TileMap.nGrid;
-							int colf = index % TileMap.nGrid;
-							g.drawRegion(TileMap.tileSheet, rowf * 24, colf * TileMap.tileScale, 24, 24, 0, TileMap.waveX + screen.GameScr.cmx, j * TileMap.tileScale, 0);
+							int sheetCol = index / TileMap.nGrid;
+							int sheetRow = index % TileMap.nGrid;
+							g.drawRegion(TileMap.tileSheet, sheetCol * 24, sheetRow * TileMap.tileScale, 24, 24, 0, TileMap.waveX + screen.GameScr.cmx, j * TileMap.tileScale, 0);
 						}
 						else
 						{
@@ -712,16 +712,16 @@ namespace map
 								// the gap.
 								if ((TileMap.GetFlags(i, j) & 512) == 512)
 								{
-									int rowf = index / TileMap.nGrid;
-									int colf = index % TileMap.nGrid;
-									g.drawRegion(TileMap.tileSheet, rowf * 24, colf * TileMap.tileScale, 24, 1, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
-									g.drawRegion(TileMap.tileSheet, rowf * 24, colf * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale + 1, 0);
+									int sheetCol = index / TileMap.nGrid;
+									int sheetRow = index % TileMap.nGrid;
+									g.drawRegion(TileMap.tileSheet, sheetCol * 24, sheetRow * TileMap.tileScale, 24, 1, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+									g.drawRegion(TileMap.tileSheet, sheetCol * 24, sheetRow * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale + 1, 0);
 								}
 								else
 								{
-									int rowf = index / TileMap.nGrid;
-									int colf = index % TileMap.nGrid;
-									g.drawRegion(TileMap.tileSheet, rowf * 24, colf * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+									int sheetCol = index / TileMap.nGrid;
+									int sheetRow = index % TileMap.nGrid;
+									g.drawRegion(TileMap.tileSheet, sheetCol * 24, sheetRow * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 								}
 							}
 						}
@@ -802,34 +802,34 @@ namespace map
 				// the player is marked only once.
 				if (mem.chaz != null && mem.chaz != player.Char.myChar())
 				{
-					int j = mem.chaz.x / 12;
-					int jj = mem.chaz.y / 12;
+					int memX = mem.chaz.x / 12;
+					int memY = mem.chaz.y / 12;
 					// Members outside the visible window are pinned to its edge, so they stay
 					// visible along the border.
-					if (j < TileMap.scrollX)
+					if (memX < TileMap.scrollX)
 					{
-						j = TileMap.scrollX;
+						memX = TileMap.scrollX;
 					}
-					if (jj < TileMap.scrollY)
+					if (memY < TileMap.scrollY)
 					{
-						jj = TileMap.scrollY;
+						memY = TileMap.scrollY;
 					}
-					if (j > TileMap.scrollX + TileMap.miniMapWidth)
+					if (memX > TileMap.scrollX + TileMap.miniMapWidth)
 					{
-						j = TileMap.scrollX + TileMap.miniMapWidth;
+						memX = TileMap.scrollX + TileMap.miniMapWidth;
 					}
-					if (jj > TileMap.scrollY + TileMap.miniMapHeight)
+					if (memY > TileMap.scrollY + TileMap.miniMapHeight)
 					{
-						jj = TileMap.scrollY + TileMap.miniMapHeight;
+						memY = TileMap.scrollY + TileMap.miniMapHeight;
 					}
 					// The marker is drawn on 8 of every 10 ticks, so party members blink while the
 					// player marker stays steady.
 					if (main.CCanvas.nRun % 10 < 8)
 					{
 						g.setColor(16777215);
-						g.fillRect(j - 2, jj - 2, 5, 5);
+						g.fillRect(memX - 2, memY - 2, 5, 5);
 						g.setColor(65280);
-						g.fillRect(j - 1, jj - 1, 3, 3);
+						g.fillRect(memX - 1, memY - 1, 3, 3);
 					}
 				}
 			}
@@ -845,7 +845,7 @@ namespace map
 		/// of the map, it repeats the second-to-last row's sprite four rows downward. Nothing is
 		/// drawn while main.CCanvas.isLowGraphics is set.
 		/// </summary>
-		public static void PaintOverlay(lib.mGraphics var0)
+		public static void PaintOverlay(lib.mGraphics g)
 		{
 			if (main.CCanvas.isLowGraphics)
 			{
@@ -855,29 +855,29 @@ namespace map
 			{
 				for (int j = screen.GameScr.camY; j < screen.GameScr.camYEnd; j++)
 				{
-					Image GG;
+					Image water;
 					if (TileMap.TileStyle == 4)
 					{
-						GG = TileMap.waterSurfaceAlt;
+						water = TileMap.waterSurfaceAlt;
 					}
 					else
 					{
-						GG = TileMap.waterSurface;
+						water = TileMap.waterSurface;
 					}
 					if ((TileMap.GetFlags(i, j) & 2048) == 2048)
 					{
-						var0.drawImage(TileMap.underwater, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+						g.drawImage(TileMap.underwater, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 					}
 					if ((TileMap.GetFlags(i, j) & 64) == 64)
 					{
 						// (nRun % 8) >> 2 alternates between two frames, each shown for four
 						// ticks.
-						var0.drawRegion(GG, 0, (main.CCanvas.nRun % 8 >> 2) * 24, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+						g.drawRegion(water, 0, (main.CCanvas.nRun % 8 >> 2) * 24, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 					}
 					if ((TileMap.GetFlags(i, j) & 256) == 256)
 					{
 						int index = TileMap.data[j * TileMap.width + i] - 1;
-						var0.drawRegion(TileMap.tileSheet, index / TileMap.nGrid * TileMap.tileScale, index % TileMap.nGrid * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
+						g.drawRegion(TileMap.tileSheet, index / TileMap.nGrid * TileMap.tileScale, index % TileMap.nGrid * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, j * TileMap.tileScale, 0);
 					}
 				}
 			}
@@ -897,7 +897,7 @@ namespace map
 				{
 					for (int k = 1; k <= 4; k++)
 					{
-						var0.drawRegion(TileMap.waterfall, 0, 24 * (main.CCanvas.nRun % 4), 24, 24, 0, i * TileMap.tileScale, (j + k) * TileMap.tileScale, 0);
+						g.drawRegion(TileMap.waterfall, 0, 24 * (main.CCanvas.nRun % 4), 24, 24, 0, i * TileMap.tileScale, (j + k) * TileMap.tileScale, 0);
 					}
 				}
 				else
@@ -916,22 +916,22 @@ namespace map
 					{
 						for (int k = 1; k <= 4; k++)
 						{
-							var0.drawRegion(TileMap.tileSheet, index / TileMap.nGrid * TileMap.tileScale, index % TileMap.nGrid * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, (j + k) * TileMap.tileScale, 0);
+							g.drawRegion(TileMap.tileSheet, index / TileMap.nGrid * TileMap.tileScale, index % TileMap.nGrid * TileMap.tileScale, 24, 24, 0, i * TileMap.tileScale, (j + k) * TileMap.tileScale, 0);
 						}
 					}
 				}
 			}
 		}
 		/// <summary>
-		/// Reads the raw id at tile (column var0, row var1). An out-of-range index is caught and
+		/// Reads the raw id at tile (col, row). An out-of-range index is caught and
 		/// gives 1000. A negative column with a valid row does not throw but reads the end of the
 		/// previous row: column -1, row 5 gives the last tile of row 4.
 		/// </summary>
-		private static int GetTile(int var0, int var1)
+		private static int GetTile(int col, int row)
 		{
 			try
 			{
-				return TileMap.data[var1 * TileMap.width + var0];
+				return TileMap.data[row * TileMap.width + col];
 			}
 			catch (Exception)
 			{
@@ -942,11 +942,11 @@ namespace map
 		/// Like GetTile but for flags; the 1000 returned off the grid has bits 8, 32, 64, 128, 256
 		/// and 512 set, which callers testing those bits treat as present.
 		/// </summary>
-		private static int GetFlags(int var0, int var1)
+		private static int GetFlags(int col, int row)
 		{
 			try
 			{
-				return TileMap.TileFlags[var1 * TileMap.width + var0];
+				return TileMap.TileFlags[row * TileMap.width + col];
 			}
 			catch (Exception)
 			{
@@ -954,16 +954,16 @@ namespace map
 			}
 		}
 		/// <summary>
-		/// Flags of the tile under world pixel (var0, var1). Example: (50, 100) with tileScale 24
+		/// Flags of the tile under world pixel (x, y). Example: (50, 100) with tileScale 24
 		/// is tile (2, 4). Division truncates toward zero, so pixels -1 to -23 fall in tile 0. Past
 		/// either end of the grid it returns 1000, which lacks bit 2; a column off a side reads the
 		/// neighbouring row, as in GetTile.
 		/// </summary>
-		public static int get(int var0, int var1)
+		public static int get(int x, int y)
 		{
 			try
 			{
-				return TileMap.TileFlags[var1 / TileMap.tileScale * TileMap.width + var0 / TileMap.tileScale];
+				return TileMap.TileFlags[y / TileMap.tileScale * TileMap.width + x / TileMap.tileScale];
 			}
 			catch (Exception)
 			{
@@ -971,14 +971,14 @@ namespace map
 			}
 		}
 		/// <summary>
-		/// True only if every bit in var2 is set on the tile under the pixel; off the grid it is
+		/// True only if every bit in flags is set on the tile under the pixel; off the grid it is
 		/// false rather than 1000.
 		/// </summary>
-		public static bool HasFlag(int var0, int var1, int var2)
+		public static bool HasFlag(int x, int y, int flags)
 		{
 			try
 			{
-				return (TileMap.TileFlags[var1 / TileMap.tileScale * TileMap.width + var0 / TileMap.tileScale] & var2) == var2;
+				return (TileMap.TileFlags[y / TileMap.tileScale * TileMap.width + x / TileMap.tileScale] & flags) == flags;
 			}
 			catch (Exception)
 			{
@@ -989,28 +989,28 @@ namespace map
 		/// Sets bit 512 on the tile under the pixel, which makes paint draw it one pixel lower; no
 		/// range check, so a pixel off the grid throws to the caller.
 		/// </summary>
-		public static void SetBlocked(int var0, int var1, int var2)
+		public static void SetBlocked(int x, int y, int unused)
 		{
-			TileMap.TileFlags[var1 / TileMap.tileScale * TileMap.width + var0 / TileMap.tileScale] |= 512;
+			TileMap.TileFlags[y / TileMap.tileScale * TileMap.width + x / TileMap.tileScale] |= 512;
 		}
 		/// <summary>
 		/// Clears only bit 512, leaving the tile's other flags as BuildTileFlags set them.
 		/// </summary>
-		public static void ClearBlocked(int var0, int var1, int var2)
+		public static void ClearBlocked(int x, int y, int unused)
 		{
-			TileMap.TileFlags[var1 / TileMap.tileScale * TileMap.width + var0 / TileMap.tileScale] &= ~512;
+			TileMap.TileFlags[y / TileMap.tileScale * TileMap.width + x / TileMap.tileScale] &= ~512;
 		}
 		/// <summary>
 		/// Rounds a pixel down to its tile's left or top edge: 50 becomes 48. Negative values
 		/// truncate toward zero, so -10 becomes 0.
 		/// </summary>
-		public static int SnapToTile(int var0)
+		public static int SnapToTile(int pixel)
 		{
-			return var0 / TileMap.tileScale * TileMap.tileScale;
+			return pixel / TileMap.tileScale * TileMap.tileScale;
 		}
-		public static int SnapToTile2(int var0)
+		public static int SnapToTile2(int pixel)
 		{
-			return var0 / TileMap.tileScale * TileMap.tileScale;
+			return pixel / TileMap.tileScale * TileMap.tileScale;
 		}
 		/// <summary>
 		/// Copies the whole bundled resource for this map id into mapData. Ids 0, 56 and above 72

@@ -17,24 +17,24 @@ namespace screen
 	{
 		public static void Paint(mGraphics g)
 		{
-			int num = NoticeBoard.left;
-			int num2 = CCanvas.height - 23;
+			int x = NoticeBoard.left;
+			int y = CCanvas.height - 23;
 			int w = CCanvas.width;
 			if (CCanvas.isTouch)
 			{
 				if (CCanvas.width >= 450)
 				{
-					num = 130;
+					x = 130;
 					w = CCanvas.width - 260;
 				}
 				else
 				{
-					num = 80;
+					x = 80;
 					w = CCanvas.width - 2 * 80 - 10;
 				}
-				num2 = CCanvas.height - 60;
+				y = CCanvas.height - 60;
 				// Update's slide-in target follows this inset.
-				NoticeBoard.left = num + 2;
+				NoticeBoard.left = x + 2;
 			}
 			// Nothing is drawn while no entry is current, or while CCanvas.currentDialog and its centre command
 			// are both set.
@@ -43,16 +43,16 @@ namespace screen
 				g.setClip(0, 0, CCanvas.width, CCanvas.height);
 				if (CCanvas.isTouch)
 				{
-					FrameDrawer.paintFrame(num, num2 - 4, w + 10, NoticeBoard.barHeight + 8, g);
+					FrameDrawer.paintFrame(x, y - 4, w + 10, NoticeBoard.barHeight + 8, g);
 				}
 				else
 				{
 					g.setColor(0);
-					g.fillRect(num - 2, num2, w + 2, NoticeBoard.barHeight);
+					g.fillRect(x - 2, y, w + 2, NoticeBoard.barHeight);
 				}
 				// Clipping to the bar cuts off the text outside it as textX moves in and out.
-				g.setClip(num, num2, w, NoticeBoard.barHeight);
-				NoticeBoard.current.font.drawString(g, NoticeBoard.current.text, NoticeBoard.textX, num2 + 3, 0);
+				g.setClip(x, y, w, NoticeBoard.barHeight);
+				NoticeBoard.current.font.drawString(g, NoticeBoard.current.text, NoticeBoard.textX, y + 3, 0);
 			}
 		}
 		public static void Update()
@@ -176,13 +176,12 @@ namespace screen
 					// Scans from index 7 while characters match and are not digits, then appends
 					// the rest of text. For example, current "Picked up 5 gold" and text "Picked
 					// up 3 wood" stop at '3', giving "Picked up 5 gold, 3 wood".
-					int num = 7;
-					while (num < text.Length && num < NoticeBoard.current.text.Length && ((text[num] < '0' || text[num] > '9') && text[num] == NoticeBoard.current.text[num]))
+					int cut = 7;
+					while (cut < text.Length && cut < NoticeBoard.current.text.Length && ((text[cut] < '0' || text[cut] > '9') && text[cut] == NoticeBoard.current.text[cut]))
 					{
-						num++;
+						cut++;
 					}
-					currentPrefix = text.Substring(num, text.Length - num);
-					NoticeBoard.current.text = NoticeBoard.current.text + ", " + currentPrefix;
+					NoticeBoard.current.text = NoticeBoard.current.text + ", " + text.Substring(cut, text.Length - cut);
 					NoticeBoard.textWidth = NoticeBoard.current.font.getWidth(NoticeBoard.current.text);
 					NoticeBoard.textX = NoticeBoard.left + 2;
 					NoticeBoard.state = 2;
@@ -201,12 +200,12 @@ namespace screen
 					string lastPrefix = last.Substring(0, 8);
 					if (prefix2.Equals(lastPrefix))
 					{
-						int num2 = 7;
-						while (num2 < text.Length && num2 < last.Length && ((text[num2] < '0' || text[num2] > '9') && text[num2] == last[num2]))
+						int cut = 7;
+						while (cut < text.Length && cut < last.Length && ((text[cut] < '0' || text[cut] > '9') && text[cut] == last[cut]))
 						{
-							num2++;
+							cut++;
 						}
-						text = text.Substring(num2, text.Length - num2);
+						text = text.Substring(cut, text.Length - cut);
 						NoticeBoard.queue.lastElement().text = new StringBuilder(Convert.ToString(last)).Append(", ").Append(text).ToString();
 						return true;
 					}
