@@ -1,12 +1,12 @@
 /*
  * The map's weather effects, added by TileMap.BuildTileFlags.
  */
-using lib;
+using System.Collections.Generic;
 
 namespace effect
 {
     public class Effect
     {
-        public static MyVT<WeatherEffect> weatherEffects = new MyVT<WeatherEffect>();
+        public static List<WeatherEffect> weatherEffects = new List<WeatherEffect>();
     }
 }

@@ -3,23 +3,24 @@
  * to 10. Ids 2 to 11 are the map tracks, which loop until stopAll.
  */
 using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework.Audio;
 
 namespace lib
 {
     public class Music
     {
-        private static MyHT<int, SoundEffect> sounds = new MyHT<int, SoundEffect>();
-        private static MyVT<SoundEffectInstance> playing = new MyVT<SoundEffectInstance>();
+        private static Dictionary<int, SoundEffect> sounds = new Dictionary<int, SoundEffect>();
+        private static List<SoundEffectInstance> playing = new List<SoundEffectInstance>();
 
         public static void play(int id, float volume)
         {
-            SoundEffect sound = sounds.get(id);
+            SoundEffect sound = sounds.GetValueOrDefault(id);
             if (sound == null)
             {
                 using (System.IO.Stream wav = Rms.getResourceAsStream("sound/" + id + ".wav"))
                 {
-                    sounds.put(id, sound = SoundEffect.FromStream(wav));
+                    sounds[id] = sound = SoundEffect.FromStream(wav);
                 }
             }
             SoundEffectInstance instance = sound.CreateInstance();
@@ -27,14 +28,14 @@ namespace lib
             instance.IsLooped = id >= 2 && id <= 11;
             instance.Play();
             playing.RemoveAll(p => p.State == SoundState.Stopped);
-            playing.addElement(instance);
+            playing.Add(instance);
         }
 
         public static void stopAll()
         {
-            for (int i = 0; i < playing.size(); i++)
+            for (int i = 0; i < playing.Count; i++)
             {
-                playing.elementAt(i).Stop();
+                playing[i].Stop();
             }
             playing.Clear();
         }

@@ -5,6 +5,7 @@
  * 2 centred on x.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using FontStashSharp;
 using Microsoft.Xna.Framework;
@@ -14,13 +15,13 @@ namespace lib
     public class TemFont
     {
         private static FontSystem fonts;
-        private static MyHT<int, TemFont> byId = new MyHT<int, TemFont>();
+        private static Dictionary<int, TemFont> byId = new Dictionary<int, TemFont>();
         public Color Color;
 
         public TemFont(int id)
         {
             this.Color = javax.microedition.lcdui.Graphics.ToColor(ColorOf(id));
-            byId.put(id, this);
+            byId[id] = this;
         }
 
         private static int ColorOf(int id)
@@ -84,7 +85,7 @@ namespace lib
 
         public void drawString(mGraphics g, string text, int x, int y, int anchor, int id)
         {
-            g.drawString(text, x, y, anchor == 1 ? mGraphics.RIGHT : anchor == 2 ? mGraphics.HCENTER : mGraphics.LEFT, byId.get(id));
+            g.drawString(text, x, y, anchor == 1 ? mGraphics.RIGHT : anchor == 2 ? mGraphics.HCENTER : mGraphics.LEFT, byId.GetValueOrDefault(id));
         }
 
         /// <summary>

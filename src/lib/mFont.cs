@@ -5,6 +5,7 @@
  * space.
  */
 using System;
+using System.Collections.Generic;
 using javax.microedition.lcdui;
 
 namespace lib
@@ -95,15 +96,15 @@ namespace lib
 	    /// Builds lines character by character. A newline ends the current line, even an empty one,
 	    /// and a line that grows past maxWidth is cut at its last space, which is dropped.
 	    /// </summary>
-	    public MyVT<string> WrapLines(string text, int maxWidth)
+	    public List<string> WrapLines(string text, int maxWidth)
 	    {
-	        MyVT<string> lines = new MyVT<string>();
+	        List<string> lines = new List<string>();
 	        string s = "";
 	        for (int i = 0; i < text.Length; i++)
 	        {
 	            if (text[i] == '\n')
 	            {
-	                lines.addElement(s);
+	                lines.Add(s);
 	                s = "";
 	            }
 	            else
@@ -124,7 +125,7 @@ namespace lib
 	                            i--;
 	                        }
 	                    }
-	                    lines.addElement(s.Substring(0, j));
+	                    lines.Add(s.Substring(0, j));
 	                    // Rewinds i so that, after the loop's i++, reading resumes right after the
 	                    // space. For example, "ab cd" overflowing at 'd' (i = 4, s of length 5,
 	                    // space at j = 2) adds "ab", sets i to 2, and continues from 'c' at index
@@ -137,7 +138,7 @@ namespace lib
 	                // line after it.
 	                if ((i == text.Length - 1) && (!s.Trim().Equals("")))
 	                {
-	                    lines.addElement(s);
+	                    lines.Add(s);
 	                }
 	            }
 	        }
@@ -147,11 +148,11 @@ namespace lib
 	    public string[] WrapLinesToArray(string text, int maxWidth)
 	    {
 	        // Returns the same lines as WrapLines, in the same order, as an array.
-	        MyVT<string> lines = WrapLines(text, maxWidth);
-	        string[] array = new string[lines.size()];
-	        for (int i = 0; i < lines.size(); i++)
+	        List<string> lines = WrapLines(text, maxWidth);
+	        string[] array = new string[lines.Count];
+	        for (int i = 0; i < lines.Count; i++)
 	        {
-                array[i] = ((string)lines.elementAt(i));
+                array[i] = ((string)lines[i]);
 	        }
 	        return array;
 	    }

@@ -11,6 +11,7 @@ namespace map
 {
 	using GraphicsResource = Microsoft.Xna.Framework.Graphics.GraphicsResource;
 	using System;
+	using System.Collections.Generic;
 	using javax.microedition.lcdui;
 	public sealed class TileMap
 	{
@@ -84,10 +85,10 @@ namespace map
 		public static int miniMapHeight;
 		public static int miniMapX;
 		public static int miniMapY;
-		public static lib.MyVT<ChuyenMapInfo> chuyenMaps = new lib.MyVT<ChuyenMapInfo>();
+		public static List<ChuyenMapInfo> chuyenMaps = new List<ChuyenMapInfo>();
 		public static string[] mapNames;
-		public static lib.MyHT<int, string> tileLabels = new lib.MyHT<int, string>();
-		public static lib.MyHT<string, Image> imageCache = new lib.MyHT<string, Image>();
+		public static Dictionary<int, string> tileLabels = new Dictionary<int, string>();
+		public static Dictionary<string, Image> imageCache = new Dictionary<string, Image>();
 		/// <summary>
 		/// Sheet index used to fill the rows below the map bottom in PaintOverlay; the last
 		/// matching tile met by BuildTileFlags' scan wins.
@@ -227,7 +228,7 @@ namespace map
 				{
 					// A tile with an entry in tileLabels always gets bit 2, whatever its id or
 					// style.
-					if (TileMap.tileLabels != null && TileMap.tileLabels.get(i) != null)
+					if (TileMap.tileLabels != null && TileMap.tileLabels.GetValueOrDefault(i) != null)
 					{
 						TileMap.TileFlags[i] |= 2;
 					}
@@ -481,11 +482,11 @@ namespace map
 					// mapID <= 4 already covers 0 and every negative id.
 					if (TileMap.mapID == 0 || TileMap.mapID <= 4 || TileMap.mapID >= 16 && TileMap.mapID <= 18 || TileMap.mapID >= 24 && TileMap.mapID <= 27 || TileMap.mapID == 22 || TileMap.mapID == 33 || TileMap.mapID == 34 || TileMap.mapID == 38 || TileMap.mapID == 57 || TileMap.mapID == 58 || TileMap.mapID == 60 || TileMap.mapID == 68 || TileMap.mapID >= 70 && TileMap.mapID <= 75 || TileMap.mapID == 81)
 					{
-						effect.Effect.weatherEffects.addElement(new effect.WeatherEffect(1, 10));
+						effect.Effect.weatherEffects.Add(new effect.WeatherEffect(1, 10));
 					}
 					if (TileMap.mapID >= 39 && TileMap.mapID <= 44 || TileMap.mapID >= 46 && TileMap.mapID <= 48 || TileMap.mapID == 56 || TileMap.mapID >= 62 && TileMap.mapID <= 65)
 					{
-						effect.Effect.weatherEffects.addElement(new effect.WeatherEffect(3, lib.CRes.nextInt(150, 200)));
+						effect.Effect.weatherEffects.Add(new effect.WeatherEffect(3, lib.CRes.nextInt(150, 200)));
 					}
 				}
 			}
@@ -795,9 +796,9 @@ namespace map
 			g.fillRect(x - 2, y - 2, 5, 5);
 			g.setColor(16711680);
 			g.fillRect(x - 1, y - 1, 3, 3);
-			for (int i = 0; i < screen.GameScr.groupMems.size(); i++)
+			for (int i = 0; i < screen.GameScr.groupMems.Count; i++)
 			{
-				model.GroupMem mem = screen.GameScr.groupMems.elementAt(i);
+				model.GroupMem mem = screen.GameScr.groupMems[i];
 				// Members with no character, and the entry for the local player, are skipped so
 				// the player is marked only once.
 				if (mem.chaz != null && mem.chaz != player.Char.myChar())

@@ -83,9 +83,9 @@ namespace model
 		}
 		public static void RefreshCharacters()
 		{
-			for (int i = 0; i < GameScr.groupMems.size(); i++)
+			for (int i = 0; i < GameScr.groupMems.Count; i++)
 			{
-				GroupMem groupMem = GameScr.groupMems.elementAt(i);
+				GroupMem groupMem = GameScr.groupMems[i];
 				// The player's own entry is skipped, so it stays bound to myChar.
 				if (groupMem.dbId != player.Char.myChar().iddb)
 				{
@@ -95,9 +95,9 @@ namespace model
 		}
 		public static void ClearCharacter(int dbId)
 		{
-			for (int i = 0; i < GameScr.groupMems.size(); i++)
+			for (int i = 0; i < GameScr.groupMems.Count; i++)
 			{
-				GroupMem groupMem = GameScr.groupMems.elementAt(i);
+				GroupMem groupMem = GameScr.groupMems[i];
 				if (groupMem.dbId == dbId)
 				{
 					groupMem.chaz = null;

@@ -58,7 +58,7 @@ namespace model
 				}
 				return;
 			}
-			player.Char target = GameScr.charVector.elementAt(0);
+			player.Char target = GameScr.charVector[0];
 			this.targetX = target.x;
 			this.targetY = target.y - target.halfHeight;
 			// The shot moves by the previous tick's velocity before the new one is computed. Speed
@@ -78,7 +78,7 @@ namespace model
 			// vertically around the aimed point.
 			if (this.x < this.targetX + target.halfWidth && this.x > this.targetX - target.halfWidth && this.y < this.targetY + target.halfHeight && this.y > this.targetY - target.halfHeight)
 			{
-				GameScr.homingShots.removeElement(this);
+				GameScr.homingShots.Remove(this);
 			}
 		}
 		static HomingShot()

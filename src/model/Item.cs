@@ -4,14 +4,14 @@
  * level without touching the source item. The remaining methods classify the item by template
  * category or by kind, and format timeLeft either as a date or as a remaining-time text.
  */
+using System.Collections.Generic;
 using main;
-using lib;
 namespace model
 {
 	public sealed class Item
 	{
 		public ItemInfo info;
-		public MyVT<ItemOptionValue> options;
+		public List<ItemOptionValue> options;
 		public int slot;
 		public int index;
 		public int numb;
@@ -36,13 +36,13 @@ namespace model
 			// changing value on the clone leaves this item's options unchanged.
 			if (this.options != null)
 			{
-				item.options = new MyVT<ItemOptionValue>();
-				for (int i = 0; i < this.options.size(); i++)
+				item.options = new List<ItemOptionValue>();
+				for (int i = 0; i < this.options.Count; i++)
 				{
 					ItemOptionValue copy = new ItemOptionValue();
-					copy.template = this.options.elementAt(i).template;
-					copy.value = this.options.elementAt(i).value;
-					item.options.addElement(copy);
+					copy.template = this.options[i].template;
+					copy.value = this.options[i].value;
+					item.options.Add(copy);
 				}
 			}
 			item.slot = this.slot;
@@ -83,9 +83,9 @@ namespace model
 			if (item.options != null)
 			{
 				int j = 0;
-				while (j < item.options.size())
+				while (j < item.options.Count)
 				{
-					ItemOptionValue option = item.options.elementAt(j);
+					ItemOptionValue option = item.options[j];
 					// The step per level depends on the option's template.index: 15 for 6–7; 10 for 8, 9
 					// and 19; 5 for 10–15, 17, 18 and 20; 150 for 21–26; 3 for 16. Other options
 					// are left unchanged. For example, going from level 2 to 5 adds 45 to index 6
@@ -323,10 +323,10 @@ namespace model
 			{
 				return false;
 			}
-			for (int i = 0; i < this.options.size(); i++)
+			for (int i = 0; i < this.options.Count; i++)
 			{
 				ItemOptionValue option;
-				if ((option = this.options.elementAt(i)) != null && option.template.index == k)
+				if ((option = this.options[i]) != null && option.template.index == k)
 				{
 					return true;
 				}
@@ -339,11 +339,11 @@ namespace model
 			{
 				return false;
 			}
-			for (int i = 0; i < this.options.size(); i++)
+			for (int i = 0; i < this.options.Count; i++)
 			{
 				ItemOptionValue option;
 				// Works like isHaveOption but compares each option's template.type with k.
-				if ((option = this.options.elementAt(i)) != null && option.template.type == k)
+				if ((option = this.options[i]) != null && option.template.type == k)
 				{
 					return true;
 				}

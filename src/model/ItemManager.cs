@@ -2,20 +2,20 @@
  * Keeps a static table of item templates keyed by their index. Register adds a template under
  * info.index; Get and GetBigImageId look it up by that id.
  */
-using lib;
+using System.Collections.Generic;
 namespace model
 {
     public sealed class ItemManager
     {
-        public static MyHT<short, ItemInfo> items = new MyHT<short, ItemInfo>();
+        public static Dictionary<short, ItemInfo> items = new Dictionary<short, ItemInfo>();
         public static void Register(ItemInfo info)
         {
-            ItemManager.items.put(info.index, info);
+            ItemManager.items[info.index] = info;
         }
 
         public static ItemInfo Get(short id)
         {
-            return ItemManager.items.get(id);
+            return ItemManager.items.GetValueOrDefault(id);
         }
 
         public static short GetBigImageId(short id)

@@ -60,7 +60,7 @@ namespace model
 			{
 				if (this.owner == null)
 				{
-					GameScr.pickupEffects.removeElement(this);
+					GameScr.pickupEffects.Remove(this);
 					return;
 				}
 				if (this.phase == 1)
@@ -104,7 +104,7 @@ namespace model
 						this.y = this.owner.y - this.owner.height / 2;
 						if (this.timer < -5)
 						{
-							GameScr.pickupEffects.removeElement(this);
+							GameScr.pickupEffects.Remove(this);
 							return;
 						}
 					}
@@ -114,7 +114,7 @@ namespace model
 						// out, the effect is removed at once.
 						if (CRes.abs(this.owner.x - this.x) < 10 && CRes.abs(this.owner.y - this.y) < 10)
 						{
-							GameScr.pickupEffects.removeElement(this);
+							GameScr.pickupEffects.Remove(this);
 							return;
 						}
 					}
@@ -143,7 +143,7 @@ namespace model
 						// The whole effect is removed as soon as any particle passes above y 0.
 						if (this.particleY[l] < 0)
 						{
-							GameScr.pickupEffects.removeElement(this);
+							GameScr.pickupEffects.Remove(this);
 						}
 					}
 				}

@@ -73,7 +73,7 @@ namespace model
 			// set by LayoutFields.
 			this.lines = mFont.Tahoma8Bold.WrapLinesToArray(text, CCanvas.width - this.margin * 3);
 			// This count drives the box height in Paint.
-			this.lineCount = mFont.Tahoma8Bold.WrapLines(text, CCanvas.width - this.margin * 3).size();
+			this.lineCount = mFont.Tahoma8Bold.WrapLines(text, CCanvas.width - this.margin * 3).Count;
 			SupportClass.WriteLine("line value:" + this.lineCount);
 			this.LeftCommand = leftCommand;
 			this.CenterCommand = centerCommand;

@@ -89,7 +89,7 @@ namespace network
                     GameScr.charVector.Clear();
                     for (int n = ds.readUnsignedByte(); n > 0; n--)
                     {
-                        GameScr.charVector.addElement(new Char { iddb = ds.readInt(), x = ds.readShort(), y = ds.readShort() });
+                        GameScr.charVector.Add(new Char { iddb = ds.readInt(), x = ds.readShort(), y = ds.readShort() });
                     }
                     GameScr.npcVector.Clear();
                     for (int n = 0, count = ds.readUnsignedByte(); n < count; n++)
@@ -97,7 +97,7 @@ namespace network
                         int info = ds.readUnsignedByte();
                         int x = ds.readShort();
                         int y = ds.readShort();
-                        GameScr.npcVector.addElement(new NPC(n, ds.readByte(), x, y, info));
+                        GameScr.npcVector.Add(new NPC(n, ds.readByte(), x, y, info));
                     }
                     if (ds.available() > 0)
                     {
@@ -138,7 +138,7 @@ namespace network
                     GameScr.groupMems.Clear();
                     for (int n = ds.readUnsignedByte(); n > 0; n--)
                     {
-                        GameScr.groupMems.addElement(new GroupMem(ds.readInt(), ds.readByte(), ds.readUTF(), ds.readBoolean()));
+                        GameScr.groupMems.Add(new GroupMem(ds.readInt(), ds.readByte(), ds.readUTF(), ds.readBoolean()));
                     }
                     break;
                 case 7:

@@ -37,9 +37,9 @@ namespace player
 		/// </summary>
 		public static void ResetAll()
 		{
-			for (int i = 0; i < GameScr.npcVector.size(); i++)
+			for (int i = 0; i < GameScr.npcVector.Count; i++)
 			{
-				NPC npc = (NPC) GameScr.npcVector.elementAt(i);
+				NPC npc = (NPC) GameScr.npcVector[i];
 				npc.questMarker = null;
 				npc.markerFrame = -1;
 			}

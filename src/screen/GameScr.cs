@@ -6,6 +6,7 @@
  * holds the sprite sets, questMarkers the quest-marker animations by index, getTaskNpcId() the NPC
  * id of the current task.
  */
+using System.Collections.Generic;
 using javax.microedition.lcdui;
 using lib;
 using main;
@@ -26,11 +27,11 @@ namespace screen
         public static int halfWidth;
         public static int cmy;
         public static Image miniMapFrame;
-        public static MyVT<GroupMem> groupMems = new MyVT<GroupMem>();
-        public static MyVT<Char> npcVector = new MyVT<Char>();
-        public static MyVT<Char> charVector = new MyVT<Char>();
-        public static MyVT<PickupEffect> pickupEffects = new MyVT<PickupEffect>();
-        public static MyVT<HomingShot> homingShots = new MyVT<HomingShot>();
+        public static List<GroupMem> groupMems = new List<GroupMem>();
+        public static List<Char> npcVector = new List<Char>();
+        public static List<Char> charVector = new List<Char>();
+        public static List<PickupEffect> pickupEffects = new List<PickupEffect>();
+        public static List<HomingShot> homingShots = new List<HomingShot>();
         public static OptionSlots[] spriteSets;
         public static QuestMarker[] questMarkers;
         public static sbyte taskNpcId = -1;
@@ -55,11 +56,11 @@ namespace screen
         /// </summary>
         public static Char get(int dbId)
         {
-            for (int i = 0; i < charVector.size(); i++)
+            for (int i = 0; i < charVector.Count; i++)
             {
-                if (charVector.elementAt(i).iddb == dbId)
+                if (charVector[i].iddb == dbId)
                 {
-                    return charVector.elementAt(i);
+                    return charVector[i];
                 }
             }
             return null;
@@ -87,17 +88,17 @@ namespace screen
             TileMap.UpdateViewport();
             TileMap.SmoothScroll();
             TileMap.PlayAmbientMusic();
-            for (int i = 0; i < npcVector.size(); i++)
+            for (int i = 0; i < npcVector.Count; i++)
             {
-                npcVector.elementAt(i).update();
+                npcVector[i].update();
             }
-            for (int i = 0; i < pickupEffects.size(); i++)
+            for (int i = 0; i < pickupEffects.Count; i++)
             {
-                pickupEffects.elementAt(i).Update();
+                pickupEffects[i].Update();
             }
-            for (int i = 0; i < homingShots.size(); i++)
+            for (int i = 0; i < homingShots.Count; i++)
             {
-                homingShots.elementAt(i).Update();
+                homingShots[i].Update();
             }
         }
 
@@ -109,13 +110,13 @@ namespace screen
             }
             g.translate(-cmx, -cmy);
             TileMap.paint(g);
-            for (int i = 0; i < npcVector.size(); i++)
+            for (int i = 0; i < npcVector.Count; i++)
             {
-                npcVector.elementAt(i).paint(g);
+                npcVector[i].paint(g);
             }
-            for (int i = 0; i < pickupEffects.size(); i++)
+            for (int i = 0; i < pickupEffects.Count; i++)
             {
-                pickupEffects.elementAt(i).Paint(g);
+                pickupEffects[i].Paint(g);
             }
             TileMap.PaintOverlay(g);
             CRes.resetTranslate(g);
@@ -130,9 +131,9 @@ namespace screen
         {
             x += cmx;
             y += cmy;
-            for (int i = 0; i < npcVector.size(); i++)
+            for (int i = 0; i < npcVector.Count; i++)
             {
-                Char npc = npcVector.elementAt(i);
+                Char npc = npcVector[i];
                 if (x >= npc.x - npc.halfWidth && x <= npc.x + npc.halfWidth && y >= npc.y - npc.height && y <= npc.y)
                 {
                     Char.myChar().actNPC = npc;

@@ -6,6 +6,7 @@
  * textX. All state is static and shared.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using lib;
@@ -111,10 +112,10 @@ namespace screen
 			}
 			else if (NoticeBoard.state == 5)
 			{
-				if (NoticeBoard.queue.size() > 0)
+				if (NoticeBoard.queue.Count > 0)
 				{
-					NoticeEntry entry = NoticeBoard.queue.firstElement();
-					NoticeBoard.queue.removeElementAt(0);
+					NoticeEntry entry = NoticeBoard.queue[0];
+					NoticeBoard.queue.RemoveAt(0);
 					// An entry equal to the current text is discarded and state stays 5, so the
 					// next Update tries the following one.
 					if (NoticeBoard.current != null && entry.text.Equals(NoticeBoard.current.text))
@@ -144,11 +145,11 @@ namespace screen
 					NoticeBoard.left = 1;
 				}
 				// Dropping the oldest entry first keeps the queue at no more than 11 entries.
-				if (NoticeBoard.queue.size() > 10)
+				if (NoticeBoard.queue.Count > 10)
 				{
-					NoticeBoard.queue.removeElementAt(0);
+					NoticeBoard.queue.RemoveAt(0);
 				}
-				NoticeBoard.queue.addElement(new NoticeEntry(text));
+				NoticeBoard.queue.Add(new NoticeEntry(text));
 			}
 		}
 		private static bool TryMerge(string text)
@@ -157,7 +158,7 @@ namespace screen
 			{
 				return true;
 			}
-			if (NoticeBoard.queue.size() > 0 && text.Equals(NoticeBoard.queue.lastElement().text))
+			if (NoticeBoard.queue.Count > 0 && text.Equals(NoticeBoard.queue[^1].text))
 			{
 				return true;
 			}
@@ -189,12 +190,12 @@ namespace screen
 					return true;
 				}
 			}
-			if (NoticeBoard.queue.size() > 0)
+			if (NoticeBoard.queue.Count > 0)
 			{
 				string last;
 				// The last queued entry has not been shown, so joining text to it changes no
 				// timing.
-				if ((last = NoticeBoard.queue.lastElement().text).Length >= 8)
+				if ((last = NoticeBoard.queue[^1].text).Length >= 8)
 				{
 					string prefix2 = text.Substring(0, 8);
 					string lastPrefix = last.Substring(0, 8);
@@ -206,7 +207,7 @@ namespace screen
 							cut++;
 						}
 						text = text.Substring(cut, text.Length - cut);
-						NoticeBoard.queue.lastElement().text = new StringBuilder(Convert.ToString(last)).Append(", ").Append(text).ToString();
+						NoticeBoard.queue[^1].text = new StringBuilder(Convert.ToString(last)).Append(", ").Append(text).ToString();
 						return true;
 					}
 				}
@@ -221,19 +222,19 @@ namespace screen
 				{
 					NoticeBoard.left = 1;
 				}
-				if (NoticeBoard.queue.size() > 10)
+				if (NoticeBoard.queue.Count > 10)
 				{
-					NoticeBoard.queue.removeElementAt(0);
+					NoticeBoard.queue.RemoveAt(0);
 				}
-				NoticeBoard.queue.addElement(new NoticeEntry(text, font, duration));
+				NoticeBoard.queue.Add(new NoticeEntry(text, font, duration));
 			}
 		}
 		public static bool IsIdle()
 		{
 			// True only when no entry is pending and the state machine waits in state 5.
-			return NoticeBoard.state == 5 && NoticeBoard.queue.size() == 0;
+			return NoticeBoard.state == 5 && NoticeBoard.queue.Count == 0;
 		}
-		private static MyVT<NoticeEntry> queue = new MyVT<NoticeEntry>();
+		private static List<NoticeEntry> queue = new List<NoticeEntry>();
 		private static NoticeEntry current;
 		private static int state = 5;
 		private static int tick;

@@ -80,8 +80,8 @@ namespace Client.Tests
             Assert.Equal(10, TileMap.mapID);
             Assert.Equal(0, TileMap.TileFlags[199]);
             Assert.Equal(2 | 4096, TileMap.TileFlags[250]);
-            Assert.Equal(1002, GameScr.charVector.elementAt(0).iddb);
-            Assert.Equal(2, GameScr.npcVector.size());
+            Assert.Equal(1002, GameScr.charVector[0].iddb);
+            Assert.Equal(2, GameScr.npcVector.Count);
             TileMap.SetMiniMapLayout(0, 0, 80, 50);
             GameScr.gI().update();
             Assert.Equal(15, (int)typeof(TileMap).GetField("scrollX", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
@@ -113,7 +113,7 @@ namespace Client.Tests
             GameScr.questMarkers[62] = new QuestMarker();
             Char me = Char.myChar();
             me.mInfo.clazzId = 1;
-            Char elder = GameScr.npcVector.elementAt(0), master = GameScr.npcVector.elementAt(1);
+            Char elder = GameScr.npcVector[0], master = GameScr.npcVector[1];
 
             Quest(9, 0, 9);
             master.update();
@@ -155,10 +155,10 @@ namespace Client.Tests
                     w.writeBoolean(false);
                 }
             });
-            Assert.Same(Char.myChar(), GameScr.groupMems.elementAt(0).chaz);
-            Assert.Same(GameScr.get(1002), GameScr.groupMems.elementAt(1).chaz);
-            Assert.NotNull(GameScr.groupMems.elementAt(1).chaz);
-            Assert.Null(GameScr.groupMems.elementAt(2).chaz);
+            Assert.Same(Char.myChar(), GameScr.groupMems[0].chaz);
+            Assert.Same(GameScr.get(1002), GameScr.groupMems[1].chaz);
+            Assert.NotNull(GameScr.groupMems[1].chaz);
+            Assert.Null(GameScr.groupMems[2].chaz);
         }
 
         [Fact]
@@ -166,7 +166,7 @@ namespace Client.Tests
         {
             LoadMap();
             GameScr.gI().update();
-            Char master = GameScr.npcVector.elementAt(1);
+            Char master = GameScr.npcVector[1];
             GameScr.gI().pointerPressed(master.x - GameScr.cmx, master.y - 5 - GameScr.cmy);
             Assert.Same(master, Char.myChar().actNPC);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using javax.microedition.lcdui;
 using lib;
@@ -29,11 +30,11 @@ namespace Client.Tests
         {
             Item item = NewItem(0);
             item.level = 2;
-            item.options = new MyVT<ItemOptionValue>();
+            item.options = new List<ItemOptionValue>();
             int[] index = { 6, 8, 10, 21, 16, 0 };
             foreach (int i in index)
             {
-                item.options.addElement(Option(i, 1000));
+                item.options.Add(Option(i, 1000));
             }
             Item up = item.WithLevel(5);
             Item down = up.WithLevel(3);
@@ -97,7 +98,7 @@ namespace Client.Tests
             Assert.True(NewItem(0, 0, 34).IsPotionType() && NewItem(0, 0, 34).IsStoneType() && NewItem(0, 0, 39).IsMaterialType() && NewItem(0, 0, 9).IsCostumeType());
             Item item = NewItem(0);
             Assert.False(item.isHaveOption(6) || item.isHaveOptionType(1));
-            item.options = new MyVT<ItemOptionValue> { null, Option(6, 0, 1) };
+            item.options = new List<ItemOptionValue> { null, Option(6, 0, 1) };
             Assert.True(item.isHaveOption(6) && item.isHaveOptionType(1));
             Assert.False(item.isHaveOption(1) || item.isHaveOptionType(6));
         }
@@ -186,7 +187,7 @@ namespace Client.Tests
             Char other = new Char { x = -300, y = -300 };
             HomingShot shot = new HomingShot();
             GameScr.charVector.InsertRange(0, new[] { target, other });
-            GameScr.homingShots.addElement(shot);
+            GameScr.homingShots.Add(shot);
             try
             {
                 shot.Update();
@@ -238,7 +239,7 @@ namespace Client.Tests
             Char other = new Char { iddb = me.iddb + 1 };
             Char late = new Char { iddb = me.iddb + 2 };
             Char twin = new Char { iddb = me.iddb };
-            GameScr.charVector.addElement(other);
+            GameScr.charVector.Add(other);
             GroupMem mine = new GroupMem(me.iddb, 0, "me", false);
             GroupMem them = new GroupMem(other.iddb, 1, "them", true);
             GroupMem again = new GroupMem(other.iddb, 1, "them", true);

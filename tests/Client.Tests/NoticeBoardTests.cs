@@ -22,7 +22,7 @@ namespace Client.Tests
 
         private static List<string> Queued()
         {
-            return ((MyVT<NoticeEntry>)Field("queue")).ConvertAll(e => e.text);
+            return ((List<NoticeEntry>)Field("queue")).ConvertAll(e => e.text);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using lib;
 using main;
@@ -64,7 +65,7 @@ namespace Client.Tests
                 new[] { 4098, 8206, 65538, 278528, 4160, 540672, 32770, 131072 },
                 new[] { 6, 10, 1026, 64, 4, 8, 1026, 0 }
             };
-            string label = TileMap.tileLabels.get(0);
+            string label = TileMap.tileLabels.GetValueOrDefault(0);
             try
             {
                 for (int style = 1; style <= 4; style++)
@@ -73,7 +74,7 @@ namespace Client.Tests
                     TileMap.tileLabels.Remove(0);
                     if (style == 3)
                     {
-                        TileMap.tileLabels.put(0, "gate");
+                        TileMap.tileLabels[0] = "gate";
                     }
                     Load(4, grids[style - 1]);
                     TileMap.BuildTileFlags(style);
@@ -86,7 +87,7 @@ namespace Client.Tests
                 TileMap.tileLabels.Remove(0);
                 if (label != null)
                 {
-                    TileMap.tileLabels.put(0, label);
+                    TileMap.tileLabels[0] = label;
                 }
             }
         }
