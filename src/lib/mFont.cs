@@ -152,7 +152,7 @@ namespace lib
 	        string[] array = new string[lines.Count];
 	        for (int i = 0; i < lines.Count; i++)
 	        {
-                array[i] = ((string)lines[i]);
+                array[i] = lines[i];
 	        }
 	        return array;
 	    }

@@ -23,14 +23,14 @@ namespace main
 		/// </summary>
 		public static string[] ipsArray = new string[]{"203.0.113.1", "203.0.113.2", "203.0.113.3", "203.0.113.3", "203.0.113.4", "203.0.113.5", "203.0.113.1", "203.0.113.6"};
 		public static int[] portsArray = new int[]{14444, 14444, 14444, 14444, 14444, 14444, 14444, 14444};
-		public static sbyte[] ServerTypes = new sbyte[]{(sbyte) 0, (sbyte) 0, (sbyte) 0, (sbyte)1, (sbyte) 0, (sbyte) 0, (sbyte) 0, (sbyte) 0};
+		public static sbyte[] ServerTypes = new sbyte[]{0, 0, 0, 1, 0, 0, 0, 0};
 		public static int[] ServerGroups = new int[]{0, 1, 2, 3, 4, 5, 0, 0};
-		public static sbyte ConnectionMode = (sbyte) 1;
-		public static sbyte ServerSlot = (sbyte) 0;
+		public static sbyte ConnectionMode = 1;
+		public static sbyte ServerSlot = 0;
 		public static int DefaultPort = 14444;
 		public static string LastError = "";
-		public static sbyte ProviderId = (sbyte) 0;
-		public static sbyte Language = (sbyte) 0;
+		public static sbyte ProviderId = 0;
+		public static sbyte Language = 0;
 		public static bool IsDebug = false;
 		public static string AgentName;
 		public static GameMidlet Instance;

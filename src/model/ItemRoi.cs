@@ -19,7 +19,7 @@ namespace model
 		public long timeNhat;
 		public ItemRoi(short itemId, short templateId, int fromX, int fromY, int toX, int toY)
 		{
-			this.itemId = (int)itemId;
+			this.itemId = itemId;
 			this.info = ItemManager.Get(templateId);
 			this.x = fromX;
 			this.y = fromY;
@@ -33,7 +33,7 @@ namespace model
 		}
 		public ItemRoi(short itemId, short templateId, int posX, int posY)
 		{
-			this.itemId = (int)itemId;
+			this.itemId = itemId;
 			this.info = ItemManager.Get(templateId);
 			this.x = (this.startX = posX);
 			this.y = (this.startY = posY);

@@ -156,10 +156,10 @@ namespace model
 				// nRun % 5 of 3 or 4 draws image 1433; values 0 to 2 draw 1434.
 				if (CCanvas.nRun % 5 > 2)
 				{
-					BigImage.draw(g, 1433, this.x, this.y, 0, 3);
+					BigImage.draw(g, 1433, this.x, this.y, 0, Leo1.Anchor.CENTER);
 					return;
 				}
-				BigImage.draw(g, 1434, this.x, this.y, 0, 3);
+				BigImage.draw(g, 1434, this.x, this.y, 0, Leo1.Anchor.CENTER);
 				return;
 			}
 			else
@@ -168,11 +168,11 @@ namespace model
 				{
 					if (CCanvas.nRun % 5 > 2)
 					{
-						BigImage.draw(g, 1433, this.particleX[l], this.particleY[l], 0, 3);
+						BigImage.draw(g, 1433, this.particleX[l], this.particleY[l], 0, Leo1.Anchor.CENTER);
 					}
 					else
 					{
-						BigImage.draw(g, 1434, this.particleX[l], this.particleY[l], 0, 3);
+						BigImage.draw(g, 1434, this.particleX[l], this.particleY[l], 0, Leo1.Anchor.CENTER);
 					}
 				}
 				return;

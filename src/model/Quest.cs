@@ -17,7 +17,7 @@ namespace model
 		public short numHas;
 		public Quest(short id, sbyte step, string name, string detail, string[] steps, short[] require, short numHas)
 		{
-			this.nvStep = (int)step;
+			this.nvStep = step;
 			this.currNV = mFont.TahomaBoldWhite.WrapLinesToArray(name, 155);
 			this.detailText = mFont.Tahoma7Regular.WrapLinesToArray(detail, 155);
 			this.nvSteps = steps;

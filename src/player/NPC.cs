@@ -124,7 +124,7 @@ namespace player
 						// when selected; 13 also shows TileMap.mapSubIndex as text above itself.
 						if (this.myInfo.id == 13)
 						{
-							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals((object) this))
+							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals(this))
 							{
 								BigImage.draw(graphics, 988, this.x, this.y - this.height - 1, 0, 33);
 							}
@@ -133,7 +133,7 @@ namespace player
 						}
 						else if (this.myInfo.id == 31)
 						{
-							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals((object) this))
+							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals(this))
 							{
 								BigImage.draw(graphics, 988, this.x, this.y - this.height - 1, 0, 33);
 							}
@@ -141,7 +141,7 @@ namespace player
 						}
 						else if (this.myInfo.id == 27)
 						{
-							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals((object) this))
+							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals(this))
 							{
 								BigImage.draw(graphics, 988, this.x, this.y - this.height - 1, 0, 33);
 							}
@@ -171,7 +171,7 @@ namespace player
 							}
 							if (this.markerFrame >= 0 && this.questMarker != null && this.aU2 == 0)
 							{
-								BigImage.draw(graphics, this.questMarker.frames[this.markerFrame].imageId, this.x + this.questMarker.frames[this.markerFrame].dx, this.y + this.questMarker.frames[this.markerFrame].dy, 0, 3);
+								BigImage.draw(graphics, this.questMarker.frames[this.markerFrame].imageId, this.x + this.questMarker.frames[this.markerFrame].dx, this.y + this.questMarker.frames[this.markerFrame].dy, 0, Leo1.Anchor.CENTER);
 								// The marker frame advances on every second value of CCanvas.nRun
 								// and wraps to 0 after the last frame.
 								if (CCanvas.nRun % 2 == 0)
@@ -186,7 +186,7 @@ namespace player
 							// A selected NPC's name sits 4 pixels higher (offset 7 instead of 3)
 							// to leave room for the arrow; with height 40 and a font height of 12 the
 							// label is at y - 59 rather than y - 55.
-							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals((object) this))
+							if (Char.myChar().actNPC != null && Char.myChar().actNPC.Equals(this))
 							{
 								mFont.Tahoma7Yellow.drawString(graphics, this.myInfo.name, this.x, this.y - this.height - mFont.Tahoma7Regular.Height - 7, 2, mFont.Tahoma7Grey);
 								BigImage.draw(graphics, 988, this.x, this.y - this.height - 2, 0, 33);

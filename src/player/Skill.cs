@@ -26,7 +26,7 @@ namespace player
 		public bool dangHoi()
 		{
 			// True while fewer than timeSpeed milliseconds have passed since lastTimeUse.
-			return SupportClass.CurrentTimeMillis() - this.lastTimeUse < (long)this.timeSpeed;
+			return SupportClass.CurrentTimeMillis() - this.lastTimeUse < this.timeSpeed;
 		} // end of method player$Skill.dangHoi()
 
 		public int AreaX
@@ -85,7 +85,7 @@ namespace player
 		{
 			BigImage.draw(g, this.info.idBigImg, x, y, 0, Leo1.Anchor.CENTER);
 			long elapsed;
-			if ((elapsed = SupportClass.CurrentTimeMillis() - this.lastTimeUse) < (long) this.timeSpeed)
+			if ((elapsed = SupportClass.CurrentTimeMillis() - this.lastTimeUse) < this.timeSpeed)
 			{
 				g.setColor(3355443);
 				// While isUse is set the shade flickers, taking the lighter colour for three of
@@ -96,7 +96,7 @@ namespace player
 				}
 				// Grows from 0 to 18 over the cooldown: timeSpeed 1000 and 250 ms elapsed give 4,
 				// so the shade covers the icon's lower 14 rows and its top edge moves down.
-				int filled = (int) (elapsed * 18L / (long)this.timeSpeed);
+				int filled = (int) (elapsed * 18L / this.timeSpeed);
 				g.fillRect(x - 9, y - 9 + filled, 18, 18 - filled);
 				return;
 			}

@@ -25,7 +25,7 @@ namespace player
 				{
 					// When Template.id is 62, 64 or 70, value is treated as milliseconds and shown
 					// in seconds, e.g. 1500 becomes 1.5.
-					float seconds = (float)this.value / 1000f;
+					float seconds = this.value / 1000f;
 					this.cachedText = NinjaUtil.replace(this.Template.text, "#", Convert.ToString(seconds, System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
