@@ -29,7 +29,7 @@ namespace player
 			// infoIndex must fall inside npcs; the entry is shared, not copied, so all NPCs of one
 			// type see the same NPCInfo.
 			this.myInfo = player.NPC.npcs[infoIndex];
-		} // end of constructor
+		}
 
 		/// <summary>
 		/// Setting questMarker to null makes the next update pick a marker again, and markerFrame of -1
@@ -43,7 +43,7 @@ namespace player
 				npc.questMarker = null;
 				npc.markerFrame = -1;
 			}
-		} // end of method NPC.ResetAll()
+		}
 
 		public override void update()
 		{
@@ -105,7 +105,7 @@ namespace player
 				}
 			}
 			base.update();
-		} // end of method NPC.update()
+		}
 
 		public override void paint(mGraphics graphics)
 		{
@@ -200,6 +200,6 @@ namespace player
 					return;
 				}
 			}
-		} // end of method NPC.paint()
-	} // end of class NPC
-} // end of namespace player
+		}
+	}
+}

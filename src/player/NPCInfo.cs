@@ -11,5 +11,5 @@ namespace player
 		public int SpriteSetD;
 		public int SpriteSetE;
 		public string[][] controlString;	
-	} // end of class .NPCInfo
-} // end of namespace player
+	}
+}

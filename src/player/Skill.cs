@@ -27,7 +27,7 @@ namespace player
 		{
 			// True while fewer than timeSpeed milliseconds have passed since lastTimeUse.
 			return SupportClass.CurrentTimeMillis() - this.lastTimeUse < this.timeSpeed;
-		} // end of method player$Skill.dangHoi()
+		}
 
 		public int AreaX
 		{
@@ -102,6 +102,6 @@ namespace player
 			}
 			// isUse is cleared only when a paint finds the cooldown over.
 			this.isUse = false;
-		} // end of method player$Skill.paint()
-	} // end of class player.Skill
-} // end of namespace player
+		}
+	}
+}

@@ -12,5 +12,5 @@ namespace player
 		public int idBigImg;
 		public string[] detail;
 		public Skill[] skillCaps;	
-	} // end of class .SkillInfo
-} // end of namespace player
+	}
+}

@@ -30,6 +30,6 @@ namespace player
 				}
 			}
 			return this.cachedText;
-		} // end of method SkillPro.FormatText()
-	} // end of class SkillPro
-} // end of namespace player
+		}
+	}
+}
