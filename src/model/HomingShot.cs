@@ -1,6 +1,6 @@
 /*
  * Moves a projectile that first falls in an arc and then homes on the first character in
- * GameScr.charVector. It removes itself from GameScr.homingShots on contact. With no constructor every
+ * GameScr.charVector. It removes itself from homingShots on contact. With no constructor every
  * field starts at 0, so a new shot begins in the homing branch.
  */
 using System;

@@ -49,7 +49,7 @@ namespace model
 				this.margin = 10;
 			}
 			this.nameField.x = this.margin + this.labelWidth + 10;
-			// The name field sits CScreen.rowHeight + 7 above the content field and each field is rowHeight + 2
+			// The name field sits rowHeight + 7 above the content field and each field is rowHeight + 2
 			// high, which leaves a 5 pixel gap between them.
 			this.nameField.y = CCanvas.height - 2 * CScreen.rowHeight - 50;
 			this.nameField.width = CCanvas.width - 2 * this.margin - this.labelWidth - 20;
@@ -145,7 +145,7 @@ namespace model
 				}
 			}
 			// Positions are reset every frame because RightCommand changes with focus. All three
-			// commands sit at height - 26: left at width/2 - 160, centre at width/2 - 35 and right at width/2 +
+			// commands sit at height - 26: left at width/2 - 160, centre width/2 - 35, right width/2 +
 			// 88.
 			if (this.LeftCommand != null)
 			{

@@ -1,5 +1,5 @@
 /*
- * Builds a skill property's display text by putting its value in place of # in Template.text, caching
+ * Builds a skill property's text by putting its value in place of # in Template.text, caching
  * the result so later changes to value or Template are not shown.
  */
 namespace player

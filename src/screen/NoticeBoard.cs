@@ -37,7 +37,7 @@ namespace screen
 				// Update's slide-in target follows this inset.
 				NoticeBoard.left = x + 2;
 			}
-			// Nothing is drawn while no entry is current, or while CCanvas.currentDialog and its centre command
+			// Nothing is drawn while no entry is current, or while currentDialog and its centre command
 			// are both set.
 			if (NoticeBoard.current != null && (CCanvas.currentDialog == null || CCanvas.currentDialog.CenterCommand == null))
 			{
