@@ -744,7 +744,7 @@ namespace map
 			if (TileMap.mapImg == null || ((GraphicsResource)TileMap.mapImg.Texture).IsDisposed)
 			{
 				// One tileSize square per tile, so a 100 by 30 grid gives a 200 by 60 image.
-				TileMap.mapImg = Image.createImage2(TileMap.width * TileMap.tileSize, TileMap.height * TileMap.tileSize);
+				TileMap.mapImg = Image.createImage(TileMap.width * TileMap.tileSize, TileMap.height * TileMap.tileSize);
 				lib.mGraphics g2 = TileMap.mapImg.Graphics;
 				// Begin, End and ResetTarget bracket the drawing into the image's own surface;
 				// without ResetTarget later drawing would stay aimed at this image.

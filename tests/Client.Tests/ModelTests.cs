@@ -136,7 +136,7 @@ namespace Client.Tests
             Skill skill = new Skill { info = new SkillInfo(), timeSpeed = 18000, isUse = true };
             skill.lastTimeUse = SupportClass.CurrentTimeMillis() - 9000;
             Assert.True(skill.dangHoi());
-            Image img = Image.createImage2(18, 18);
+            Image img = Image.createImage(18, 18);
             mGraphics g = img.Graphics;
             g.Surface.Begin();
             g.setColor(0);

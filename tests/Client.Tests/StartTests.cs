@@ -40,7 +40,7 @@ namespace Client.Tests
         [Fact]
         public void GraphicsScalesPositionsClipAndImageSizes()
         {
-            Image img = Image.createImage2(8, 4);
+            Image img = Image.createImage(8, 4);
             Assert.Equal(16, img.Width);
             Assert.Equal(8, mGraphics.getHeight(img) * 2);
             Assert.Equal(0, mGraphics.getWidth(null));

@@ -1,10 +1,10 @@
 /*
  * The MIDP Graphics of the port. It draws in device pixels with MonoGame's SpriteBatch onto the back
- * buffer or, for an Image made by createImage2, onto that image's render target. Positions move with
- * the translation and every draw is cut to the clip by the scissor test; setting a clip first
- * flushes what was drawn under the old one. Anchors take mGraphics' MIDP values, and drawRegion's
- * transform 2 mirrors the region left to right. Begin opens a frame with no translation and the
- * whole target as clip; End flushes it.
+ * buffer or, for an Image made by createImage(w, h), onto that image's render target. Positions
+ * move with the translation and every draw is cut to the clip by the scissor test; setting a clip
+ * first flushes what was drawn under the old one. Anchors take mGraphics' MIDP values, and
+ * drawRegion's transform 2 mirrors the region left to right. Begin opens a frame with no
+ * translation and the whole target as clip; End flushes it.
  */
 using System;
 using lib;

@@ -1,7 +1,7 @@
 /*
  * An image of the port: a MonoGame texture in device pixels. Images loaded from bundled PNGs hold
- * a Texture2D; createImage2 makes a render target, sized in game units times the zoom, that its
- * Graphics draws into.
+ * a Texture2D; createImage(w, h) makes a render target, sized in game units times the zoom, that
+ * its Graphics draws into.
  */
 using System.IO;
 using Microsoft.Xna.Framework.Graphics;
@@ -24,14 +24,14 @@ namespace javax.microedition.lcdui
         }
 
         /// <summary>
-        /// Draws into this image; only an image from createImage2 can be drawn into.
+        /// Draws into this image; only an image from createImage(w, h) can be drawn into.
         /// </summary>
         public lib.mGraphics Graphics
         {
             get { return graphics ?? (graphics = new lib.mGraphics(new javax.microedition.lcdui.Graphics(Texture.GraphicsDevice, (RenderTarget2D)Texture))); }
         }
 
-        public static Image createImage2(int w, int h)
+        public static Image createImage(int w, int h)
         {
             int zoom = lib.mGraphics.zoomLevel;
             return new Image { Texture = new RenderTarget2D(main.TCanvas.instance.GraphicsDevice, w * zoom, h * zoom, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents) };
