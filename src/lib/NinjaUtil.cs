@@ -1,6 +1,6 @@
 /*
- * Text helpers: a replaces every occurrence of find in text; b hands a text (an address) to the
- * platform to open, as a MIDlet's platformRequest does.
+ * Text helpers: replace replaces every occurrence of find in text; platformRequest hands a text
+ * (an address) to the platform to open, as a MIDlet's platformRequest does.
  */
 using System.Diagnostics;
 
@@ -8,9 +8,9 @@ namespace lib
 {
     public class NinjaUtil
     {
-        public static string replace(string text, string find, string replace)
+        public static string replace(string text, string find, string replacement)
         {
-            return text.Replace(find, replace);
+            return text.Replace(find, replacement);
         }
 
         public static void platformRequest(string text)

@@ -1,6 +1,6 @@
 /*
  * Base class for modal dialogs with left, centre and right commands. HandleKey turns raw key codes
- * into CCanvas key flags. Update runs a command when its flag is held or when CScreen.a reports
+ * into CCanvas key flags. Update runs a command when its flag is held or isPointerReleasedOn reports
  * it. Paint resets drawing to the full screen and hands the three commands to FrameDrawer.
  * Subclasses paint and update their own content first, then call these base methods last.
  */

@@ -3,8 +3,7 @@
  * class in mInfo, main quest mainNV and the NPC it has selected, actNPC. height is its height,
  * halfWidth and halfHeight the half width and half height of its hit box; frame is its frame in
  * bodyFrames and moveLR 1 when it faces right. An NPC keeps its quest marker in questMarker and the
- * marker's frame in markerFrame. myChar() is the
- * player's own character.
+ * marker's frame in markerFrame. myChar() is the player's own character.
  */
 using lib;
 using main;

@@ -1,6 +1,6 @@
 /*
- * A captioned button: a() hands its id and parameter to its listener, the canvas when none is
- * given. f and g place the button on the screen.
+ * A captioned button: perform() hands its id and parameter to its listener, the canvas when none
+ * is given. x and y place the button on the screen.
  */
 namespace screen
 {

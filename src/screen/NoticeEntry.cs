@@ -1,5 +1,5 @@
 /*
- * One text of the notice bar: a the text, b its font, c the ticks it holds still.
+ * One text of the notice bar: its text, its font and holdTicks, the ticks it holds still.
  */
 using lib;
 
